@@ -1806,7 +1806,7 @@ namespace EmulatedAerofly
         /// <param name="width">Width in kilometers.</param>
         /// <param name="height">Height in kilometers.</param>
         /// <param name="elev">Elevation in meters.</param>
-        public static CalculationResult Run(UnitCalculator.Spheroid planet, CoordinateSet center, double width, double height, double elev)
+        public static CalculationResult Run(Spheroid planet, CoordinateSet center, double width, double height, double elev)
         {
             CalculationResult result = new CalculationResult();
 

@@ -31,5 +31,18 @@ namespace EmulatedAerofly
     public delegate void ObjectEventHandler(object sender, ObjectEventArgs e);
     public delegate void ObjectListEventHandler(object sender, ObjectListEventArgs e);
 
+    /// <summary>
+    /// Arguments of an ObjectEventHandler.
+    /// </summary>
+    public class ObjectEventArgs : EventArgs
+    {
+    }
+    /// <summary>
+    /// Arguments of an ObjectListEventHandler.
+    /// </summary>
+    public class ObjectListEventArgs : EventArgs
+    {
+    }
+
 
 }

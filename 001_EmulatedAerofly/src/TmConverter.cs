@@ -105,7 +105,7 @@ namespace EmulatedAerofly
         /// Unparsable text is logged and returns 0, so a bad value cannot be told apart from a real
         /// zero.
         /// </summary>
-        public static float ToSingle(string str)
+        public static float ToSingle(this string str)
         {
             if (float.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
             {
@@ -654,7 +654,7 @@ namespace EmulatedAerofly
             return strs;
         }
 
-        public static List<string> SplitAtSpace(string text)
+        public static List<string> SplitAtSpace(this string text)
         {
             return SplitAt(' ', text);
         }

@@ -176,7 +176,7 @@ namespace UnitCalculator {
 	/// </summary>
 	public class TimeUnits : UnitCategory {
 		public TimeUnits() : base("Time") { }
-		public static Unit MilliSecond = new Unit("s", 0.001);
+		public static Unit MilliSecond = new Unit("ms", 0.001);
 		public static Unit Second = new Unit("s", 1.0);
 		public static Unit Minute = new Unit("min.", 60.0);
 		public static Unit Hour = new Unit("h", 3600.0);
