@@ -865,13 +865,12 @@ namespace EmulatedAerofly
 
             FindAdjacentStations(y, out indexRoot, out indexTip);
 
-            // ratio is 0 at the root station and 1 at the tip. The differences are root minus tip,
-            // so the value moves away from the tip as ratio grows; at ratio 1 it gives 2·root -
-            // tip and not the tip value. If y is outside the wing, the ends are used and the
-            // result is extrapolated.
+            // ratio is 0 at the root station and 1 at the tip, and the values are interpolated
+            // from root towards tip. If y is outside the wing, the ends are used and the result is
+            // extrapolated.
             float ratio = (this[indexRoot].Y - y) / (this[indexRoot].Y - this[indexTip].Y);
-            DefinitionMAC MAC = new DefinitionMAC(this[indexRoot].LE + (this[indexRoot].LE - this[indexTip].LE) * ratio,
-                                          this[indexRoot].Chord + (this[indexRoot].Chord - this[indexTip].Chord) * ratio,
+            DefinitionMAC MAC = new DefinitionMAC(this[indexRoot].LE + (this[indexTip].LE - this[indexRoot].LE) * ratio,
+                                          this[indexRoot].Chord + (this[indexTip].Chord - this[indexRoot].Chord) * ratio,
                                           false);
             return MAC;
         }
@@ -920,9 +919,9 @@ namespace EmulatedAerofly
         public DefinitionMAC MeanAerodynamicChord()
         {
             DefinitionMAC MAC = new DefinitionMAC();
-            // Divides by the station count, while only Count - 1 segments are added. For 3
-            // stations with segment MACs of 2 and 2, the result is 4/3 and not 2.
-            int count = this.Count();
+            // Averages the Count - 1 segments. For 3 stations with segment MACs of 2 and 2, the
+            // result is 2.
+            int count = this.Count() - 1;
             for(int i = 0; i < Count - 1; i++)
             {
                 DefinitionMAC wingMAC = MeanAerodynamicChord(i);
@@ -958,9 +957,7 @@ namespace EmulatedAerofly
             {
                 totalAeroCenter += AerodynamicCenter(wing);
             }
-            // Divides the summed centroid by the number of wings, so each wing counts equally
-            // whatever its area. No wings gives a division by zero.
-            totalAeroCenter.R0 = totalAeroCenter.R0 / wings.Count();
+            // The sum is already the area-weighted mean of the wings' centres.
             return totalAeroCenter.R0;
         }
 
@@ -993,9 +990,8 @@ namespace EmulatedAerofly
 
             // Get the quarts chord point in between them;
             float distance = Convert.ToSingle(Math.Sqrt((((s2.Y - s1.Y) * (s2.Y - s1.Y)) + ((s2.Z - s1.Z) * (s2.Z - s1.Z)))));
-            // This expression is always 0 (s1.LE - s1.LE + s2.LE - s2.LE), so when distance is 0
-            // the quarter-chord shift below is zero.
-            float chord = (s1.LE - s1.LE + s2.LE - s2.LE) / 2;
+            // The mean chord of the two stations, used when distance is 0.
+            float chord = (s1.LE - s1.TE + s2.LE - s2.TE) / 2;
 
             // Trapezoid area divided by its span length gives the mean chord. For example, area 6
             // over span 3 gives chord 2, and the shift below adds 0.5 in X.

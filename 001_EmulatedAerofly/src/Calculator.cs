@@ -672,6 +672,7 @@ namespace EmulatedAerofly
         {
             Vector3 leftRootNormalized = new Vector3();
             Vector3 rightRootNormalized = new Vector3();
+            int wingsFound = 0;
             bool lWingFound = false;
             bool rWingFound = false;
 
@@ -720,6 +721,7 @@ namespace EmulatedAerofly
 
                             leftRootNormalized += leftRoot;
                             rightRootNormalized += rightRoot;
+                            wingsFound++;
                         }
                     }
                 }
@@ -727,8 +729,8 @@ namespace EmulatedAerofly
 
 
             // The leading-edge and trailing-edge root points of the left and right wing are
-            // summed, so with both wings found the result is the sum of their root chords.
-            return (leftRootNormalized - rightRootNormalized).Length;
+            // summed, so the summed chord is divided by the number of wings found.
+            return (leftRootNormalized - rightRootNormalized).Length / Math.Max(wingsFound, 1);
         }
 
         /// <summary>
@@ -1318,6 +1320,8 @@ namespace EmulatedAerofly
             {
                 tmc = GenericObject.EmptyTMC();
             }
+            // The settings are the parameters of the file's first object.
+            GenericObject settings = tmc.GetFirstObject();
 
             float? spanTemp = Calculator.TotalWingSpan(ref tmd);
             float massTemp = Calculator.TotalMass(ref tmd);
@@ -1329,13 +1333,13 @@ namespace EmulatedAerofly
 
             if (spanTemp != null)
             {
-                tmc.FindAndSet("WingSpan", TmConverter.ToString(spanTemp.Value));
-                tmc.FindAndSet("ModelRadius", TmConverter.ToString(spanTemp.Value));
+                settings.FindAndSet("WingSpan", TmConverter.ToString(spanTemp.Value));
+                settings.FindAndSet("ModelRadius", TmConverter.ToString(spanTemp.Value));
             }
-            tmc.FindAndSet("Mass", TmConverter.ToString(massTemp));
+            settings.FindAndSet("Mass", TmConverter.ToString(massTemp));
 
-            tmc.FindAndSet("MinimumSpeed", TmConverter.ToString(vZero));
-            tmc.FindAndSet("MaximumSpeed", TmConverter.ToString(vZero * 5));
+            settings.FindAndSet("MinimumSpeed", TmConverter.ToString(vZero));
+            settings.FindAndSet("MaximumSpeed", TmConverter.ToString(vZero * 5));
 
             List<Vector3> contactCoordinates = new List<Vector3>();
             List<float> sizes = new List<float>();
@@ -1371,9 +1375,9 @@ namespace EmulatedAerofly
             // values above have already been written by then.
             if (contactCoordinates.Count <= 0)
             { return; }
-            tmc.FindAndSet("ContactNumber", contactCoordinates.Count.ToString(), 0);
-            tmc.FindAndSet("ContactPoint", coordinates, 1);
-            tmc.FindAndSet("ContactSize", cgsize, 2);
+            settings.FindAndSet("ContactNumber", contactCoordinates.Count.ToString(), 0);
+            settings.FindAndSet("ContactPoint", coordinates, 1);
+            settings.FindAndSet("ContactSize", cgsize, 2);
         }
         #endregion
 

@@ -1791,9 +1791,8 @@ namespace EmulatedAerofly
 			if (searchedName != "") {
 				int index = ob.parameters.IndexOf(search_for);
 				List<GenericObject> list = new List<GenericObject>();
-				// The scan starts two places after search_for. The entry at index + 1 is never
-				// reported, and an index of -1 starts the scan at 1.
-				for (int i = index + 2; i < ob.parameters.Count; i++) {
+				// The scan starts right after search_for; an index of -1 scans from the start.
+				for (int i = index + 1; i < ob.parameters.Count; i++) {
 					if (ob.parameters[i] != search_for && ob.parameters[i].DisplayName == searchedName)
 						list.Add(ob.parameters[i]);
 				}

@@ -50,7 +50,7 @@ namespace EmulatedAerofly
             {
                 for (int j = 0; j < 3; j++)
                 {
-                    matrix[n, j] = Convert.ToSingle(Math.Round((double)matrix[n, j], decimals - 1));
+                    matrix[n, j] = Convert.ToSingle(Math.Round((double)matrix[n, j], decimals));
                 }
             }
         }
@@ -63,7 +63,7 @@ namespace EmulatedAerofly
         {
             for (int n = 0; n < 3; n++)
             {
-                v[n] = Convert.ToSingle(Math.Round((double)v[n], decimals - 1));
+                v[n] = Convert.ToSingle(Math.Round((double)v[n], decimals));
             }
         }
         /// <summary>
