@@ -1056,10 +1056,13 @@ namespace EmulatedAerofly
 											}
 										}
 									}
-									// Area and Span are written into the old copy, which is thrown
-									// away when the template list replaces the children.
-									old.FindAndSet("Area", TmConverter.ToString(Calculator.WingArea(old)), 4);
-									old.FindAndSet("Span", TmConverter.ToString(Calculator.WingSpan(old)), 4);
+									// Area and Span are recomputed into the parameters the wing keeps.
+									foreach (GenericObject obj in newObj) {
+										if (obj.Name == "Area")
+											obj.Value = TmConverter.ToString(Calculator.WingArea(old));
+										else if (obj.Name == "Span")
+											obj.Value = TmConverter.ToString(Calculator.WingSpan(old));
+									}
 								}
 							}
 							
@@ -2280,11 +2283,11 @@ namespace EmulatedAerofly
 		public static string GetTemplateByKeyword(string keyword)
 		{
 			string TemplateDirectory = Paths.Templates;
-			string templatePath = TemplateDirectory + "\\dynamics\\" + keyword + ".tmd";
+			string templatePath = Path.Combine(TemplateDirectory, "dynamics", keyword + ".tmd");
 			if (!File.Exists(templatePath)) {
-				templatePath = TemplateDirectory + "\\graphics\\" + keyword + ".tmd";
+				templatePath = Path.Combine(TemplateDirectory, "graphics", keyword + ".tmd");
 				if (!File.Exists(templatePath)) {
-					templatePath = TemplateDirectory + "\\sound\\" + keyword + ".tmd";
+					templatePath = Path.Combine(TemplateDirectory, "sound", keyword + ".tmd");
 					if (!File.Exists(templatePath)) {
 						return null;
 					}
@@ -2312,9 +2315,7 @@ namespace EmulatedAerofly
 			subDirectories.Add("sound");
 			
 			foreach (string subDirName in subDirectories) {
-				// Paths.Templates has to end with a separator here, unlike GetTemplateByKeyword,
-				// which adds one itself.
-				string possiblyHere = Paths.Templates + subDirName + "\\" + className + ".tmd";
+				string possiblyHere = Path.Combine(Paths.Templates, subDirName, className + ".tmd");
 				if (File.Exists(possiblyHere)) {
 					foundFile = possiblyHere;
 					break;

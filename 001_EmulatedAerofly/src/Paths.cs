@@ -9,7 +9,7 @@ namespace EmulatedAerofly
         static public string AeroflyRC7ExeName { get { return "aerofly-rc-7.exe"; } }
         static public string Aerofly5ExeName { get { return "aerofly5.exe"; } }
 
-        static public string Templates { get { return "templates\\"; } }
+        static public string Templates { get { return "templates" + Path.DirectorySeparatorChar; } }
 
         /// <summary>
         /// Returns the folder part of the expanded path, or an empty string for null or empty
