@@ -887,7 +887,7 @@ namespace EmulatedAerofly
             // Linear interpolation of LE along Y between the adjacent stations. Equal Y on both
             // stations gives a division by zero.
             float ratio = (this[indexRoot].LE - this[indexTip].LE) / (this[indexRoot].Y - this[indexTip].Y);
-            return this[indexRoot].LE + ratio * (this[indexRoot].Y - y);
+            return this[indexRoot].LE + ratio * (y - this[indexRoot].Y);
         }
         #endregion
 

@@ -988,16 +988,15 @@ namespace EmulatedAerofly
             float machNumber = Convert.ToSingle(Math.Pow(5f * (Math.Pow(Qct, 2f / 7f) - 1), 0.5));
 
             float maxDifference = float.MaxValue;
-            // The loop is a fixed-point iteration that stops when two estimates differ by less
-            // than 0.01 % of the current Mach number. A Mach number of 0 makes the next step
-            // divide by zero.
-            while (Math.Abs(maxDifference - machNumber) > 0.0001 * machNumber)
+            // Above Mach 1 a fixed-point iteration refines the estimate until two estimates differ
+            // by less than 0.01 % of the current Mach number. Below Mach 1 the first estimate is
+            // the result.
+            while (machNumber > 1 && Math.Abs(maxDifference - machNumber) > 0.0001 * machNumber)
             {
                 maxDifference = machNumber;
-                // This applies the supersonic pitot relation. It only reaches the previous value
-                // when the Mach number is above 1, so below that the result differs from the first
-                // estimate.
-                machNumber = 0.881285f * Convert.ToSingle(Math.Sqrt(Qct * Math.Pow(1 - 1 / (7 * machNumber * machNumber), 2)));
+                // This applies the supersonic pitot relation M = 0.881285 sqrt((qc/p + 1)(1 -
+                // 1/(7M^2))^(5/2)).
+                machNumber = 0.881285f * Convert.ToSingle(Math.Sqrt(Qct * Math.Pow(1 - 1 / (7 * machNumber * machNumber), 2.5)));
             }
 
             return machNumber;

@@ -72,7 +72,7 @@ namespace EmulatedAerofly
         {
             var args = Spheroid.Earth;
 
-            var rsc = args.RadiusAt(pos.Latitude);
+            var rsc = args.RadiusOfCurvature(pos.Latitude);
 
             // All three components are negated, so the returned vector points opposite to the
             // usual Earth-centred axes.

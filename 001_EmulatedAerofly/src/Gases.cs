@@ -79,12 +79,12 @@ namespace EmulatedAerofly
             set;
         }
         /// <summary>
-        /// Temperature in K. Sutherland-form ratio with the exponent written as 1. At
-        /// ReferenceTemperature it returns ReferenceViscosity unchanged.
+        /// Temperature in K. Sutherland's law, with the exponent 3/2. At ReferenceTemperature it
+        /// returns ReferenceViscosity unchanged.
         /// </summary>
         public double DynamicViscosity(float temperature)
         {
-            return this.ReferenceViscosity * (this.ReferenceTemperature + this.SutherlandsConstant) / (temperature + this.SutherlandsConstant) * Math.Pow(temperature / this.ReferenceTemperature, 1);
+            return this.ReferenceViscosity * (this.ReferenceTemperature + this.SutherlandsConstant) / (temperature + this.SutherlandsConstant) * Math.Pow(temperature / this.ReferenceTemperature, 1.5);
         }
         /// <summary>
         /// Density in kg/m^3. A density of zero gives an infinite result.

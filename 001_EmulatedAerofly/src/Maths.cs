@@ -103,7 +103,7 @@ namespace EmulatedAerofly
             return tempMatrix;
         }
         /// <summary>
-        /// Decomposes a transformation matrix into a translation, rotation and scale with respect to: Transformation = Matrix4.CreateScale(scale) * Matrix4.CreateRotationX(rotX) * Matrix4.CreateRotationY(rotY) * Matrix4.CreateRotationZ(rotZ) * Matrix4.CreateTranslation(translation)
+        /// Decomposes a transformation matrix into a translation, rotation and scale with respect to: Transformation = Matrix4.CreateScale(scale) * Matrix4.CreateRotationZ(rotZ) * Matrix4.CreateRotationY(rotY) * Matrix4.CreateRotationX(rotX) * Matrix4.CreateTranslation(translation), as CreateTransformationMatrix makes it
         /// </summary>
         /// <param name="transformation">Transformation matrix</param>
         /// <param name="translation">translation vector</param>
@@ -133,11 +133,13 @@ namespace EmulatedAerofly
             q.W = Convert.ToSingle(Math.Round((double)q.W, decNum));
             Matrix3 rotationMatrix = Matrix3.CreateFromQuaternion(q);
             Round(ref rotationMatrix, decNum);
-            // The Euler angles are read from the rounded rotation matrix. Because the second atan2
-            // argument is a square root and never negative, rotY stays within [-pi/2, pi/2].
-            rotX = Convert.ToSingle(Math.Atan2(rotationMatrix.M32, rotationMatrix.M33));
-            rotY = Convert.ToSingle(Math.Atan2(-rotationMatrix.M31, Math.Sqrt(rotationMatrix.M32 * rotationMatrix.M32 + rotationMatrix.M33 * rotationMatrix.M33)));
-            rotZ = Convert.ToSingle(Math.Atan2(rotationMatrix.M21, rotationMatrix.M11));
+            // The Euler angles are read from the rounded rotation matrix. OpenTK's rotation
+            // matrices are transposed to these formulas, so the angles are negated. Because the
+            // second atan2 argument is a square root and never negative, rotY stays within [-pi/2,
+            // pi/2].
+            rotX = -Convert.ToSingle(Math.Atan2(rotationMatrix.M32, rotationMatrix.M33));
+            rotY = -Convert.ToSingle(Math.Atan2(-rotationMatrix.M31, Math.Sqrt(rotationMatrix.M32 * rotationMatrix.M32 + rotationMatrix.M33 * rotationMatrix.M33)));
+            rotZ = -Convert.ToSingle(Math.Atan2(rotationMatrix.M21, rotationMatrix.M11));
         }
         /// <summary>
         /// Overload of the binary multiplication operator for a Matrix3 and a Vector3.

@@ -77,7 +77,7 @@ namespace EmulatedAerofly
         {
             get
             {
-                return Math.Pow(Math.PI, 2) * Math.Pow(BoltzmannConstant, 4) / (60 * Math.Pow((PlanckConstant / 2 * Math.PI), 3) * SpeedOfLight);
+                return Math.Pow(Math.PI, 2) * Math.Pow(BoltzmannConstant, 4) / (60 * Math.Pow((PlanckConstant / (2 * Math.PI)), 3) * Math.Pow(SpeedOfLight, 2));
             }
         }
         /// <summary>

@@ -111,7 +111,7 @@ namespace EmulatedAerofly
         {
             float massTemp = a.weight + b.weight;
             // A zero total weight returns an empty vector instead of dividing by zero. Example: 2
-            // at (0,0,0) plus 6 at (4,0,0) gives 8 at (1,0,0).
+            // at (0,0,0) plus 6 at (4,0,0) gives 8 at (3,0,0).
             if (massTemp == 0f) return new WeightedVector(); else return new WeightedVector(massTemp, (a.R0 * a.weight + b.R0 * b.weight) / massTemp);
         }
         /// <summary>
