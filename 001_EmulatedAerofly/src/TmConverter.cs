@@ -223,9 +223,12 @@ namespace EmulatedAerofly
             return ToString(v);
         }
 
+        /// <summary>
+        /// Writes W first, then X, Y and Z, the order ToVector4 reads.
+        /// </summary>
         public static string ToString(Vector4 v)
         {
-            return ToString(v.X) + " " + ToString(v.Y) + " " + ToString(v.Z) + " " + ToString(v.W);
+            return ToString(v.W) + " " + ToString(v.X) + " " + ToString(v.Y) + " " + ToString(v.Z);
         }
 
         public static string ToString(Vector4 v, bool spaceOrMinus)
@@ -236,7 +239,7 @@ namespace EmulatedAerofly
                 string b = v.Y >= 0 ? " " : "";
                 string c = v.Z >= 0 ? " " : "";
                 string d = v.W >= 0 ? " " : "";
-                return a + ToString(v.X) + " " + b + ToString(v.Y) + " " + c + ToString(v.Z) + " " + d + ToString(v.W);
+                return d + ToString(v.W) + " " + a + ToString(v.X) + " " + b + ToString(v.Y) + " " + c + ToString(v.Z);
             }
             return ToString(v);
         }
