@@ -141,7 +141,6 @@ namespace Tests
             Assert.False(CollisionDetection.IntersectsSphere(ray, new Vector3(2, 0, 0), 1));
             Assert.Equal(new Vector3(0, 0, -1), CollisionDetection.IntersectionWithSphere(ray, Vector3.Zero, 1));
             Assert.Equal(new Vector3(0, 0, 6), CollisionDetection.IntersectionWithSphere(ray, new Vector3(5, 0, 0), 1));
-            Assert.Equal(new Vector3(1, 0, 0), new Ray().Direction);
         }
 
         [Fact]

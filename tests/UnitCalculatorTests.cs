@@ -7,6 +7,9 @@ using System.Windows.Forms;
 using UnitCalculator;
 using Xunit;
 
+// Windows Forms and the template lookup's working directory are shared by the whole process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public class CalculatorWindowTests : IDisposable
