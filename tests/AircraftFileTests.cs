@@ -92,6 +92,7 @@ namespace Tests
             Assert.Equal(new[] { "LeftWing", "RightWing", "LeftWingSurface", "RightWingSurface" },
                 tmd.Search("Wing", true).Select(o => o.DisplayName));
             Assert.Equal(3, tmd.Search("aerowing", true).Count);
+            Assert.Equal(new[] { "LeftWing", "LeftWingSurface" }, tmd.Search("leftwing", false).Select(o => o.DisplayName));
             Assert.Equal(new[] { "LeftWingSurface", "RightWingSurface", "HorizontalStabilizerSurface" },
                 tmd.Filter("aerowing").Select(o => o.DisplayName));
             Assert.Equal(new[] { "HorizontalStabilizer", "HorizontalStabilizerSurface" },
@@ -236,6 +237,14 @@ namespace Tests
             Assert.Equal("PortWing", wing.DisplayName);
             Assert.Equal("PortWing", tmd.Find("LeftWingSurface", true).Find("Body", false).Value);
             Assert.Equal("RightWing", tmd.Find("RightWingSurface", true).Find("Body", false).Value);
+
+            // A referrer with two matching parameters is renamed once.
+            GenericObject servo = GenericObject.FromFileContent("<[string8][object][servo]\n <[string8][Name][Servo]>\n" +
+                " <[string8][Body][Fuselage]>\n <[string8][Input][Fuselage.Speed]>\n>");
+            Sample.Dynamics(tmd).Add(servo);
+            tmd.Find("Fuselage", true).Rename("Fuselage", "FuselageMain");
+            Assert.Equal("FuselageMain", servo.Find("Body", false).Value);
+            Assert.Equal("FuselageMain.Speed", servo.Find("Input", false).Value);
         }
 
         [Fact]

@@ -31,6 +31,8 @@ namespace Tests
             PartCategorization<string> parts = new PartCategorization<string>(Parts, null);
             Assert.Equal("Fuselage(Smoke) LeftWing RightWing HorizontalStabilizer VerticalStabilizer", Tree(parts["RigidBodies"]));
             Assert.Equal("Fuselage(Canopy)", Tree(parts["AeroFuselages"]));
+            PartCategorization<string> glazed = new PartCategorization<string>(Parts.Concat(new[] { "WindowGlass", "LeftGlass", "RightGlass" }), null);
+            Assert.Equal("Fuselage(Canopy WindowGlass LeftGlass RightGlass)", Tree(glazed["AeroFuselages"]));
             Assert.Equal("LeftWing(LeftAileron) RightWing(RightAileron) HorizontalStabilizer(Elevator) VerticalStabilizer(Rudder)", Tree(parts["AeroWings"]));
             Assert.Equal("Propeller(Spinner)", Tree(parts["AeroPropeller"]));
             Assert.Equal("LeftWheel", Tree(parts["WheelHulls"]));
@@ -217,7 +219,7 @@ namespace Tests
                 for (int j = 0; j < 3; j++)
                     Assert.Equal(rotation[i, j], back[i, j], 5);
             Assert.Equal(" 1.0  0.0  0.0   0.0  1.0  0.0   0.0  0.0  1.0", TmConverter.ToString(Matrix3.Identity));
-            Assert.StartsWith(" 0.0  0.0  0.0  1.0   1.0", TmConverter.ToString(Matrix4.Identity));
+            Assert.StartsWith(" 1.0  0.0  0.0  0.0   0.0  1.0", TmConverter.ToString(Matrix4.Identity));
 
             Assert.Equal("1.0 -2.0", TmConverter.ToString(new Vector2(1, -2)));
             Assert.Equal(" 1.0 -2.0", TmConverter.ToString(new Vector2(1, -2), true));

@@ -78,7 +78,7 @@ namespace Tests
             Assert.Equal(1000f, Calculator.Power(80, 10, 0.8f), 4);
             Assert.Equal(80f, Calculator.ArtificialThrust(1000, 10), 4);
             Assert.Equal(1000f, Calculator.ArtificialPower(80, 10), 3);
-            Assert.Equal(0.5f, Calculator.PropellerAdvanceRatioRPM(20, 2, 20), 5);
+            Assert.Equal(0.625f, Calculator.PropellerAdvanceRatioRPM(50, 2, 2400), 5);
             Assert.Equal(0.8f, Calculator.PropulsionEfficiency(80, 1000, 10), 5);
             Assert.Equal(0.2774f, Calculator.PhugoidFrequency(50), 4);
             Assert.Equal(0.01f / (Math.Sqrt(2) * 0.4f), Calculator.PhugoidDampening(0.4f, 0.01f), 5);
@@ -163,7 +163,7 @@ namespace Tests
         [Fact]
         public void GroundTextureCorners()
         {
-            CalculationResult result = Calculator.Run(new Spheroid(1000, 1000), new CoordinateSet(0, 0), 100, 50, 0);
+            CalculationResult result = Calculator.Run(new Spheroid(1000, 1000), new CoordinateSet(0, 0), 0.1, 0.05, 0);
             Assert.Equal(1000, result.Radius);
             Assert.Equal(0.025, result.NorthWestCorner.Latitude, 12);
             Assert.Equal(-0.05, result.NorthWestCorner.Longitude, 12);
@@ -171,9 +171,13 @@ namespace Tests
             Assert.Equal(new CoordinateSet(-0.025, -0.05), result.SouthWestCorner);
             Assert.Equal(new CoordinateSet(0.025, 0.05), result.NorthEastCorner);
 
-            CalculationResult north = Calculator.Run(new Spheroid(1000, 1000), new CoordinateSet(Math.PI / 3, 0), 100, 50, 1000);
+            CalculationResult north = Calculator.Run(new Spheroid(1000, 1000), new CoordinateSet(Math.PI / 3, 0), 0.1, 0.05, 1000);
             Assert.Equal(2000, north.Radius);
             Assert.Equal(0.05, north.East, 12);
+            // Width and height in kilometres, elevation in metres.
+            CalculationResult earth = Calculator.Run(Spheroid.Earth, new CoordinateSet(0.8, 0.2), 10, 10, 100);
+            Assert.Equal(0.8007853, earth.North, 7);
+            Assert.Equal(0.2011271, earth.East, 7);
             result.NorthWestCorner = new CoordinateSet(1, 2);
             Assert.Equal(new CoordinateSet(1, 0.05), result.NorthEastCorner);
         }

@@ -296,7 +296,7 @@ namespace EmulatedAerofly
         {
             string le = " ", te = " ", y = " ", z = " ", inc = " ", ff = " ", f = " ";
             printToStrings(ref le, ref te, ref y, ref z, ref inc, ref ff, ref f);
-            insertToParameters(wing, le, te, y, z, inc, ff, f);
+            insertToParameters(wing, le, te, y, z, inc, ff, f, calculateWingAreaAndSpan);
         }
 
         /// <summary>
@@ -371,8 +371,9 @@ namespace EmulatedAerofly
         /// <param name="Inc"></param>
         /// <param name="FF"></param>
         /// <param name="F"></param>
+        /// <param name="calculateWingAreaAndSpan"></param>
         private void insertToParameters(GenericObject wing, string LE, string TE,
-            string Y, string Z, string Inc, string FF, string F)
+            string Y, string Z, string Inc, string FF, string F, bool calculateWingAreaAndSpan)
         {
             foreach(GenericObject parameter in wing)
             {
@@ -409,13 +410,13 @@ namespace EmulatedAerofly
                         parameter.Value = Inc;
                         parameter.Comment[3] = "   ";
                         break;
-                    // Span and Area are always rewritten; the calculateWingAreaAndSpan flag is not
-                    // consulted.
                     case "Span":
-                        parameter.Value = TmConverter.ToString(Span);
+                        if (calculateWingAreaAndSpan)
+                            parameter.Value = TmConverter.ToString(Span);
                         break;
                     case "Area":
-                        parameter.Value = TmConverter.ToString(Area);
+                        if (calculateWingAreaAndSpan)
+                            parameter.Value = TmConverter.ToString(Area);
                         break;
                 }
             }

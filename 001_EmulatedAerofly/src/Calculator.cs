@@ -1286,9 +1286,8 @@ namespace EmulatedAerofly
         /// <param name="RPM">Rotational speed of the propeller.</param>
         public static float PropellerAdvanceRatioRPM(float velocity, float diameter, float RPM)
         {
-            // The advance ratio is V/(nD), so RPM must be given in revolutions per second for the
-            // usual dimensionless value.
-            return velocity / (diameter * RPM);
+            // The advance ratio is V/(nD) with n in revolutions per second.
+            return velocity / (diameter * RPM / 60);
         }
 
         /// <summary>
@@ -1813,15 +1812,13 @@ namespace EmulatedAerofly
         {
             CalculationResult result = new CalculationResult();
 
-            double halfWidth = width / 2;
-            double halfHeight = height / 2;
+            double halfWidth = width * 1000 / 2;
+            double halfHeight = height * 1000 / 2;
 
             //With reference to air level (0, 0) an addtion will be made
             double radiusHere = planet.RadiusAt(center) + elev;
 
-            // The arc angle is distance over radius. Width and height must use the same length
-            // unit as RadiusAt plus elev, although the parameter says kilometres and elev says
-            // metres.
+            // The arc angle is distance over radius, all in metres.
             double offsetY = halfHeight / radiusHere;
             // Longitude degrees get shorter towards the poles, so the east-west offset is divided
             // by cos(latitude). This makes Latitude a value in radians and the offsets are arc

@@ -415,7 +415,7 @@ namespace EmulatedAerofly
 			if (source.HasChildren){
 				this.parameters = new List<GenericObject>();
 				for (int i = 0; i < source.parameters.Count; i++) {
-					this.parameters.Add(source.parameters[i].Copy);
+					this.Add(source.parameters[i].Copy);
 				}
 			}
 			if (source.comment != null) {
@@ -424,7 +424,7 @@ namespace EmulatedAerofly
 		}
 		/// <summary>
 		/// The copy keeps this object's parent reference but is not in the parent's list. Child
-		/// copies are made through Copy, so their parent is this object's child's parent, not copy.
+		/// copies are added through Add, so their parent is copy.
 		/// </summary>
 		public void SyncTo(ref GenericObject copy)
 		{
@@ -435,7 +435,7 @@ namespace EmulatedAerofly
 			if (this.HasChildren){
 				copy.parameters = new List<GenericObject>();
 				for (int i = 0; i < this.parameters.Count; i++) {
-					copy.parameters.Add(this.parameters[i].Copy);
+					copy.Add(this.parameters[i].Copy);
 				}
 			}
 			if (this.comment != null) {
@@ -1842,7 +1842,7 @@ namespace EmulatedAerofly
 			// Results from all descendants are appended in both modes.
 			if (!case_sensitive || objectName.Any(c => Char.IsUpper(c)))
 				foreach (GenericObject param in this) {
-					if (param.DisplayName.Contains(objectName))
+					if (param.DisplayName.Contains(objectName) || (!case_sensitive && param.DisplayName.ToLower().Contains(objectName.ToLower())))
 						list.Add(param);
 				}
 			else {
@@ -2083,7 +2083,8 @@ namespace EmulatedAerofly
 			List<GenericObject> list = this.FindReferencedBy();
 			list.Add(this);
 			
-			foreach (GenericObject obj in list) {
+			// A referrer is listed once per matching parameter, so each is taken once.
+			foreach (GenericObject obj in list.Distinct()) {
 				foreach (GenericObject child in obj.parameters) {
 					// Plain substring replacement in every referencing object, so other names that
 					// contain oldName are changed too.
@@ -2437,13 +2438,14 @@ namespace EmulatedAerofly
 						case "tmmatrix3d":
 							Matrix3 m3 = TmConverter.ToMatrix3(obj.value);
 							m3.Normalize();
-							obj.Value = TmConverter.ToString(m3, false);
+							// ToMatrix3 inverts what it reads, so the inverse is written.
+							obj.Value = TmConverter.ToString(m3.Inverted(), false);
 							break;
 						case "matrix4_float64":
 						case "tmmatrix4d":
 							Matrix4 m4 = TmConverter.ToMatrix4(obj.value);
 							m4.Normalize();
-							obj.Value = TmConverter.ToString(m4, false);
+							obj.Value = TmConverter.ToString(m4.Inverted(), false);
 							break;
 					}
 				} catch (Exception e) {
@@ -2482,16 +2484,14 @@ namespace EmulatedAerofly
 							break;
 						case "matrix3_float64":
 						case "tmmatrix3d":
+							// ToMatrix3 already returns the inverse of the rows in the text, so
+							// writing it as read inverts the value.
 							Matrix3 m3 = TmConverter.ToMatrix3(obj.value);
-							// A singular matrix cannot be inverted; the exception is returned to
-							// the caller.
-							m3.Invert();
 							obj.Value = TmConverter.ToString(m3, false);
 							break;
 						case "matrix4_float64":
 						case "tmmatrix4d":
 							Matrix4 m4 = TmConverter.ToMatrix4(obj.value);
-							m4.Invert();
 							obj.Value = TmConverter.ToString(m4, false);
 							break;
 					}
@@ -2524,12 +2524,12 @@ namespace EmulatedAerofly
 						case "matrix3_float64":
 						case "tmmatrix3d":
 							Matrix3 m3 = TmConverter.ToMatrix3(obj.value);
-							obj.Value = TmConverter.ToString(Maths.Multiply(-1.0f, m3), false);
+							obj.Value = TmConverter.ToString(Maths.Multiply(-1.0f, m3).Inverted(), false);
 							break;
 						case "matrix4_float64":
 						case "tmmatrix4d":
 							Matrix4 m4 = TmConverter.ToMatrix4(obj.value);
-							obj.Value = TmConverter.ToString(Maths.Multiply(-1.0f, m4), false);
+							obj.Value = TmConverter.ToString(Maths.Multiply(-1.0f, m4).Inverted(), false);
 							break;
 					}
 				} catch (Exception e) {

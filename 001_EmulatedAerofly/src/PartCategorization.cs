@@ -390,10 +390,11 @@ namespace EmulatedAerofly
             {
                 for (int i = 0; i < this["AeroFuselages"].Count(); i++)
                 {
-                    if ((this["AeroFuselages"].Name != null) && this["AeroFuselages"].Name.ToString().Contains("Glass"))
+                    if ((this["AeroFuselages"][i].Name != null) && this["AeroFuselages"][i].Name.ToString().Contains("Glass"))
                     {
                         this["AeroFuselages"].First().Add(this["AeroFuselages"][i]);
                         this["AeroFuselages"].RemoveAt(i);
+                        i--;
                     }
                 }
             }

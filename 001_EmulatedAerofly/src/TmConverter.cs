@@ -275,17 +275,11 @@ namespace EmulatedAerofly
         }
 
         /// <summary>
-        /// Writes the W row first, then X, Y and Z. ToMatrix4 takes the first four values as its
-        /// first vector.
+        /// Writes the X, Y, Z and W rows in turn, the order ToMatrix4 reads them.
         /// </summary>
         public static string ToString(Matrix4 m, bool spaceOrMinus)
         {
             return
-                ToString(m.Column0.W, spaceOrMinus) + " " +
-                ToString(m.Column1.W, spaceOrMinus) + " " +
-                ToString(m.Column2.W, spaceOrMinus) + " " +
-                ToString(m.Column3.W, spaceOrMinus) + "  " +
-
                 ToString(m.Column0.X, spaceOrMinus) + " " +
                 ToString(m.Column1.X, spaceOrMinus) + " " +
                 ToString(m.Column2.X, spaceOrMinus) + " " +
@@ -299,7 +293,12 @@ namespace EmulatedAerofly
                 ToString(m.Column0.Z, spaceOrMinus) + " " +
                 ToString(m.Column1.Z, spaceOrMinus) + " " +
                 ToString(m.Column2.Z, spaceOrMinus) + " " +
-                ToString(m.Column3.Z, spaceOrMinus);
+                ToString(m.Column3.Z, spaceOrMinus) + "  " +
+
+                ToString(m.Column0.W, spaceOrMinus) + " " +
+                ToString(m.Column1.W, spaceOrMinus) + " " +
+                ToString(m.Column2.W, spaceOrMinus) + " " +
+                ToString(m.Column3.W, spaceOrMinus);
         }
 
         /// <summary>
