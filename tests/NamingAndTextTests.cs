@@ -57,6 +57,9 @@ namespace Tests
             Assert.Equal("LeftPropeller(LeftSpinner) NosePropeller", Tree(parts["AeroPropeller"]));
             // Without a fuselage what matched nothing stays in Default.
             Assert.Equal("Smoke", Tree(parts.Default));
+            // A part whose capitals are a prefix of its own name is nested neither under itself nor twice.
+            parts = new PartCategorization<string>(new[] { "Fuselage", "FrontGlass", "Wing", "WingTip", "Gear", "GearDoor", "LeftGear" }, null);
+            Assert.Equal("Fuselage(FrontGlass) Wing(WingTip) Gear(GearDoor) LeftGear", string.Join(" ", new[] { "AeroFuselages", "AeroWings", "LandingGears" }.Select(c => Tree(parts[c]))));
         }
 
         [Fact]

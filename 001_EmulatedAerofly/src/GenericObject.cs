@@ -2487,11 +2487,17 @@ namespace EmulatedAerofly
 							// ToMatrix3 already returns the inverse of the rows in the text, so
 							// writing it as read inverts the value.
 							Matrix3 m3 = TmConverter.ToMatrix3(obj.value);
+							// A singular matrix cannot be inverted; the exception is returned to
+							// the caller and the value stays as it was.
+							Matrix3.Invert(m3);
 							obj.Value = TmConverter.ToString(m3, false);
 							break;
 						case "matrix4_float64":
 						case "tmmatrix4d":
 							Matrix4 m4 = TmConverter.ToMatrix4(obj.value);
+							// A singular matrix cannot be inverted; the exception is returned to
+							// the caller and the value stays as it was.
+							Matrix4.Invert(m4);
 							obj.Value = TmConverter.ToString(m4, false);
 							break;
 					}
