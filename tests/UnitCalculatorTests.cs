@@ -96,6 +96,9 @@ namespace Tests
             Assert.Equal("1609.344", Right);
             Choose("comboBoxRight", "km");
             Assert.Equal("1.609344", Right);
+            Choose("comboBox", "Velocity");
+            Choose("comboBoxLeft", "fraction of light speed");
+            Assert.Equal("299792458.0", Right);
         }
 
         [Fact]
@@ -123,6 +126,9 @@ namespace Tests
             Get<TextBox>("textBoxLeft").Text = "";
             Press('\r');
             Assert.Equal("0.0", Right);
+            Get<TextBox>("textBoxLeft").Text = "abc";
+            Press('\r');
+            Assert.Equal("NaN", Right);
         }
     }
 
@@ -158,6 +164,7 @@ namespace Tests
             var labels = new TimeUnits().GetAll().Select(u => u.UnitType).ToList();
             Assert.Equal(labels.Count, labels.Distinct().Count());
             Assert.Equal("ms", TimeUnits.MilliSecond.ToString());
+            Assert.Equal(30.4167, new ValuedUnit(TimeUnits.Month, 1).To(TimeUnits.Day).Value, 9);
         }
     }
 }

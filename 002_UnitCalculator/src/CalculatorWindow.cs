@@ -77,7 +77,9 @@ namespace UnitCalculator {
 		}
 		private double import(string text) {
 			if(string.IsNullOrWhiteSpace(text)) return 0.0d;
-			return Convert.ToDouble(text, CultureInfo.InvariantCulture.NumberFormat);
+			// Text that is no number converts as NaN, which the right box then shows.
+			double value;
+			return double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture.NumberFormat, out value) ? value : double.NaN;
 		}
 		private string export(double value) {
 			// Shows one to twelve decimals: 1 appears as "1.0", 0.3048 as "0.3048".

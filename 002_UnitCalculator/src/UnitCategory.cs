@@ -45,7 +45,7 @@ namespace UnitCalculator {
 		public static Unit Feet = new Unit("ft.", 0.3048d);
 		public static Unit Yard = new Unit("yd.", 0.9144d);
 		public static Unit Mile = new Unit("mi.", 1609.344d);
-		public static Unit NauticMile = new Unit("n.m.", 1852.216d);
+		public static Unit NauticMile = new Unit("n.m.", 1852d);
 		/// <summary>
 		/// The first entry is the standard unit with factor 1, and the window selects it on the
 		/// right by default. Each call returns a new list that holds the same shared Unit
@@ -171,7 +171,7 @@ namespace UnitCalculator {
 	}
 
 	/// <summary>
-	/// Factors are in seconds, and Year is 365 × 86400 s. Week must precede Month, and Year must
+	/// Factors are in seconds, and Year is 365 × 86400 s. Day must precede Month, and Year must
 	/// precede Decade, Century and Millennium, because static fields initialize in order.
 	/// </summary>
 	public class TimeUnits : UnitCategory {
@@ -182,7 +182,7 @@ namespace UnitCalculator {
 		public static Unit Hour = new Unit("h", 3600.0);
 		public static Unit Day = new Unit("d", 86400.0);
 		public static Unit Week = new Unit("week", 604800.0);
-		public static Unit Month = new Unit("month", 30.4167 * Week.ScaleFactor);
+		public static Unit Month = new Unit("month", 30.4167 * Day.ScaleFactor);
 		public static Unit Year = new Unit("year", 3.1536e7);
 		public static Unit Decade = new Unit("decade", 10.0 * TimeUnits.Year.ScaleFactor);
 		public static Unit Century = new Unit("century", 100.0 * TimeUnits.Year.ScaleFactor);
@@ -247,7 +247,7 @@ namespace UnitCalculator {
 		public static Unit MilesPerHour = new Unit("mi/h", 0.44704);
 		public static Unit Knots = new Unit("kt", 0.514444444);
 		public static Unit Mach = new Unit("Mach at sea level", 340.29);
-		public static Unit LightSpeedFraction = new Unit("fraction of light speed", 1.0 / LengthUnits.LightSecond.ScaleFactor);
+		public static Unit LightSpeedFraction = new Unit("fraction of light speed", LengthUnits.LightSecond.ScaleFactor);
 		public override List<Unit> GetAll() {
 			return new List<Unit> {
 				MetersPerSecond,

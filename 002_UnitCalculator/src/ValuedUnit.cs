@@ -21,7 +21,7 @@ namespace UnitCalculator {
 			return ValuedUnit.ToString(this.Value);
 		}
 		public string ToString(bool showUnit) {
-			return ValuedUnit.ToString(this.Value) + this.Unit.ToString();
+			return ValuedUnit.ToString(this.Value) + (showUnit ? this.Unit.ToString() : "");
 		}
 		public static string ToString(float f) {
 			return f.ToString("N6", CultureInfo.InvariantCulture);
