@@ -52,7 +52,7 @@ namespace Tests
             string two = "<[float64][A][1.0]>\n// comment\n<[float64][B][2.0]>";
             Assert.Equal(new[] { "A", "B" }, GenericObject.MultipleFromFileContent(ref two).Select(o => o.Name));
             Assert.Equal("A", GenericObject.FromFileContent(two).Name);
-            Assert.Null(GenericObject.FromFileContent("<[float64][A][1.0]>\n>"));
+            Assert.Contains("In line 2", Assert.Throws<ArgumentException>(() => GenericObject.FromFileContent("<[float64][A][1.0]>\n>")).Message);
             Assert.Null(GenericObject.FromFileContent(null));
             Assert.Throws<ArgumentException>(() => GenericObject.FromFile(Path.Combine(Path.GetTempPath(), "no-such-file.tmd")));
         }
@@ -169,6 +169,7 @@ namespace Tests
             airfoil.UpdateFromText("<[string8][object][airfoil]\n <[string8][Name][Renamed]>\n <[float64][ClAlpha][5.0]>\n>");
             Assert.Equal("Renamed", airfoil.DisplayName);
             Assert.Equal("ClAlpha", cl0.Name);
+            Assert.Throws<ArgumentException>(() => airfoil.UpdateFromText("<[string8][object][airfoil]\n>\n>"));
         }
 
         [Fact]

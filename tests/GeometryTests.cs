@@ -88,6 +88,8 @@ namespace Tests
             obj = WingObject(y, z, le, te, inc, flap, fraction);
             Assert.Equal(0, AeroWing.InsertStationAt(new Vector3(0, -4, 0), ref obj, null, null, false));
             Assert.Equal(1.5f, new AeroWing(obj)[0].LE, 5);
+            obj = WingObject(y, z, le, te, inc, flap, fraction);
+            Assert.Equal(0, AeroWing.InsertStationAt(new Vector3(0, 0, 0), ref obj, null, null, false));
 
             obj = WingObject(y, z, le, te, inc, flap, fraction);
             Assert.Equal(2, AeroWing.InsertStationAt(new Vector3(0, 8, 0), ref obj, null, null, false));
@@ -118,6 +120,8 @@ namespace Tests
             Assert.Equal(new[] { 0f, 0.5f, 1f }, wing.Select(s => s.Z));
             Assert.Equal(2, wing.Find(wing[2].TEPoint));
             Assert.Equal(-1, wing.Find(new Vector3(9, 9, 9)));
+            Assert.False(wing[1] == null);
+            Assert.True(wing[1] != null);
         }
 
         [Fact]
@@ -180,7 +184,9 @@ namespace Tests
             Assert.Same(file, critical.File);
 
             GenericObject good = WingObject("0 1 2", "0 0 0", "1 1 1", "-1 -1 -1");
-            Assert.Empty(new AeroWing(good).Debug(file, good));
+            AeroWing parsed = new AeroWing(good);
+            Assert.Empty(parsed.Debug(file, good));
+            Assert.Equal(3, parsed.Count);
         }
 
         [Fact]
@@ -223,7 +229,8 @@ namespace Tests
             fuselage.SetObject(ref obj);
             Assert.Equal(new[] { 1f, 0.5f }, new AeroFuselage(obj).Select(s => s.Width));
             Assert.Equal(new[] { 1, 1 }, new AeroFuselage(obj).Select(s => s.Shape));
-            Assert.Empty(new AeroFuselage(FuselageObject("2", "1", "1", "1")).Skip(1));
+            Assert.Throws<AggregateException>(() => new AeroFuselage(FuselageObject("2", "1", "1", "1")));
+            Assert.Throws<AggregateException>(() => new AeroFuselage(FuselageObject("2 0", "1", "1 1", "1 1")));
         }
 
         [Fact]
@@ -271,6 +278,8 @@ namespace Tests
             obj = FuselageObject("2 0", "1 2", "1 2", "0 1");
             Assert.Equal(2, AeroFuselage.InsertStationAt(new Vector3(-1, 0, 0), ref obj));
             Assert.Equal(2.5f, new AeroFuselage(obj)[2].Width, 5);
+            obj = FuselageObject("2 0", "1 2", "1 2", "0 1");
+            Assert.Equal(2, AeroFuselage.InsertStationAt(new Vector3(0, 0, 0), ref obj));
 
             obj = FuselageObject("2 0", "1 2", "1 2", "0 1");
             AeroFuselage.InsertStationAt(new Vector3(1, 0.5f, 0.25f), ref obj, 3, 4);
@@ -370,6 +379,9 @@ namespace Tests
             Assert.Equal(0.174533f, angle, 5);
             Assert.Equal(cl / cd, ratio, 4);
             Assert.Equal(0.174533f * 6.28f + 0.25f, cl, 4);
+            airfoil.AttachedCenter = 0.05f;
+            airfoil.CalculateBestGlideRatio(out angle, out cl, out cd, out cm, 0.5f);
+            Assert.Equal(0.174533f - 0.05f - 0.06f, angle, 5);
         }
 
         [Fact]
@@ -408,6 +420,9 @@ namespace Tests
             Vector2[] open = (Vector2[])Cambered.Clone();
             open[open.Length - 1] = new Vector2(1, 0.01f);
             Assert.Equal(camber, Calculator.SkeletonLine(open));
+
+            Vector2[] fewerOnTop = { new Vector2(1, 0), new Vector2(0.5f, 0.08f), new Vector2(0, 0), new Vector2(0.25f, -0.02f), new Vector2(0.5f, -0.02f), new Vector2(0.75f, -0.01f), new Vector2(1, 0) };
+            Assert.Equal(new[] { 1f, 0.75f, 0.5f, 0.25f, 0f }, Calculator.SkeletonLine(fewerOnTop).Select(p => p.X));
         }
 
         [Fact]

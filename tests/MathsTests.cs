@@ -119,6 +119,9 @@ namespace Tests
             Matrix3 plain = new Matrix3(2, 0, 0, 0, 2, 0, 0, 0, 2);
             Maths.Normalize(ref plain);
             Assert.Equal(new Vector3(0.25f, 0.25f, 0.25f), new Vector3(plain.M11, plain.M22, plain.M33));
+            Matrix3 mirrored = new Matrix3(2, 0, 0, 0, 2, 0, 0, 0, -2);
+            Maths.Normalize(ref mirrored);
+            Assert.Equal(0.25f, mirrored.M11);
 
             float x = 1, y = 2;
             Maths.Swap(ref x, ref y);
@@ -153,6 +156,9 @@ namespace Tests
             Assert.True(sum != new WeightedVector(8, new Vector3(3, 0, 0.001f)));
             Assert.True(sum.Equals(new WeightedVector(8, new Vector3(3, 0, 0))));
             Assert.False(sum.Equals("text"));
+            Assert.False(sum == null);
+            Assert.True(sum != null);
+            Assert.Contains(new WeightedVector(8, new Vector3(3, 0, 0)), new HashSet<WeightedVector> { sum });
             WeightedVector none = new WeightedVector(1, Vector3.One) + new WeightedVector(-1, Vector3.Zero);
             Assert.Equal(0f, none.Weight);
             Assert.Equal(Vector3.Zero, none.R0);

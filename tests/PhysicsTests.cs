@@ -21,9 +21,10 @@ namespace Tests
 
             Assert.Equal(101325f, ISA.PressureAt(0));
             Assert.Equal(ISA.AirDensitySeaLevel, ISA.DensityAt(0));
-            double scaleHeight = NatureConstants.UniversalGasConstant * 288.15 / (NatureConstants.GravitationalAcceleration * NatureConstants.MolarMassEarth);
-            Assert.Equal(1 / Math.E, ISA.PressureAt((float)scaleHeight) / 101325, 5);
-            Assert.Equal(ISA.PressureAt(3000) / 101325f, ISA.DensityAt(3000) / 1.225f, 5);
+            Assert.Equal(70109f, ISA.PressureAt(3000), 0);
+            Assert.Equal(0.9091f, ISA.DensityAt(3000), 4);
+            Assert.Equal(22633f, ISA.PressureAt(11000), 0);
+            Assert.Equal(5475f, ISA.PressureAt(20000), 0);
             Assert.True(ISA.DensityAt(-200) > 1.225f);
         }
 
@@ -157,6 +158,7 @@ namespace Tests
             Assert.Equal(2 * Math.PI * (1 + 2 / Math.Sqrt(0.75) * Math.Asin(Math.Sqrt(0.75))), prolate.SurfaceArea, 9);
             Assert.Equal(double.NaN, prolate.ExcentricityOblate);
             Assert.Equal(double.NaN, new Spheroid(1, 1).SurfaceAreaOblate());
+            Assert.Equal(4 * Math.PI, new Spheroid(1, 1).SurfaceArea, 12);
             Assert.Equal(double.PositiveInfinity, Spheroid.ATanh(1));
         }
 

@@ -78,6 +78,7 @@ namespace Tests
                 "            <[tmvector3d][R0][1.0 2.0 3.0]>\n" +
                 "            <[string8][Name][Body]>\n" +
                 "            <[float64][Mass][5.0]>\n" +
+                "            <[float64][Mass][6.0]>\n" +
                 "        >\n" +
                 "        <[string8][object][aerowing]\n" +
                 "            <[string8][Name][Wing]>\n" +
@@ -87,6 +88,7 @@ namespace Tests
                 "            <[float64array][StationTE][ -1.0 -1.0 -1.0 ]>\n" +
                 "            <[float64array][StationIncidence][ 0.1 0.05 ]>\n" +
                 "            <[uint32array][StationFlap][ 1 ]>\n" +
+                "            <[float64array][StationFlapFraction][ ]>\n" +
                 "            <[float64][Area][1.0]>\n" +
                 "            <[float64][Span][1.0]>\n" +
                 "        >\n" +
@@ -102,15 +104,15 @@ namespace Tests
             GenericObject.InsertToTemplates(ref file);
 
             GenericObject body = file.Find("Body", true);
-            Assert.Equal(new[] { "Name", "Mass", "R0", "B0", "InertiaLength" }, body.Properties.Select(p => p.Name));
-            Assert.Equal(new[] { "Body", "5.0", "1.0 2.0 3.0", "1.0 0.0 0.0  0.0 1.0 0.0  0.0 0.0 1.0", "1.0 1.0 1.0" },
+            Assert.Equal(new[] { "Name", "Mass", "Mass", "R0", "B0", "InertiaLength" }, body.Properties.Select(p => p.Name));
+            Assert.Equal(new[] { "Body", "5.0", "6.0", "1.0 2.0 3.0", "1.0 0.0 0.0  0.0 1.0 0.0  0.0 0.0 1.0", "1.0 1.0 1.0" },
                 body.Properties.Select(p => p.Value));
 
             GenericObject wing = file.Find("Wing", true);
             Assert.Equal("StationY", wing.Properties[3].Name);
             Assert.Equal(new[] { "0.1", "0.05", "0.05" }, TmConverter.SplitAtSpace(wing.Find("StationIncidence", false).Value));
             Assert.Equal(new[] { "1", "1", "1" }, TmConverter.SplitAtSpace(wing.Find("StationFlap", false).Value));
-            Assert.Equal(new[] { "0.2", "0.2", "0.2" }, TmConverter.SplitAtSpace(wing.Find("StationFlapFraction", false).Value));
+            Assert.Empty(TmConverter.SplitAtSpace(wing.Find("StationFlapFraction", false).Value));
             Assert.Equal("8.0", wing.Find("Area", false).Value);
             Assert.Equal("4.0", wing.Find("Span", false).Value);
 

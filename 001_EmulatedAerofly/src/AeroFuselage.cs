@@ -51,8 +51,8 @@ namespace EmulatedAerofly
 
             //Assingning Fuselage Station Values.
             List<Exception> exceptions = new List<Exception>();
-            // With fewer than two stations the error is collected but never thrown, so the list is
-            // left with zero or one default station.
+            // The errors collected below are thrown together at the end, so no fuselage is built
+            // from fewer than two stations or from lists of other lengths.
             if (count < 2)
             {
                 exceptions.Add(new ArgumentException("Less than two Station y coordinates were found.\nA wing needs at least two stations to be valid."));
@@ -160,6 +160,10 @@ namespace EmulatedAerofly
                         }
                     }
                 }
+            }
+            if (exceptions.Count > 0)
+            {
+                throw new AggregateException("Aerofuselage stations are not defined properly.", exceptions);
             }
         }
 
@@ -375,8 +379,8 @@ namespace EmulatedAerofly
             AeroFuselage fuselage = new AeroFuselage(obj);
 
             int index = -1;
-            // Both ends are read without a count check, so the object needs at least one station,
-            // and the outer branches below need two.
+            // The constructor throws for fewer than two stations, so both ends and the outer
+            // branches below have their stations.
             AeroFuselageStation before = fuselage[0];
             AeroFuselageStation after = fuselage[fuselage.Count - 1];
 
@@ -407,10 +411,10 @@ namespace EmulatedAerofly
                     index = 0;
                     after = fuselage[1];
                 }
-                else if (r0.X < after.X)
+                else if (r0.X <= after.X)
                 {
-                    // A point behind the last station is appended and extrapolates from the last
-                    // two stations.
+                    // A point at or behind the last station is appended and extrapolates from the
+                    // last two stations.
                     index = fuselage.Count;
                     before = fuselage[fuselage.Count - 2];
                 }
@@ -752,9 +756,8 @@ namespace EmulatedAerofly
 
             float delta = (float)1e-5;
 
-            // Order is checked only for three or more stations, so a two-station fuselage in the
-            // wrong order goes unreported.
-            if (Count > 2)
+            // Order and spacing are checked for two or more stations.
+            if (Count > 1)
             {
                 for (int i = 1; i < Count; i++)
                 {

@@ -473,7 +473,7 @@ namespace EmulatedAerofly
             {
                 if(!vertical)
                 {
-                    if(r0.Y < prevStation.Y) // the new element is an outlier on the left
+                    if(r0.Y <= prevStation.Y) // the new element is an outlier on the left, or at the first station
                     {
                         index = 0;
                         nextStation = wing[1];
@@ -486,7 +486,7 @@ namespace EmulatedAerofly
                 }
                 else
                 {
-                    if(r0.Z < prevStation.Z) // the new element is an outlier at the bottom
+                    if(r0.Z <= prevStation.Z) // the new element is an outlier at the bottom, or at the first station
                     {
                         index = 0;
                         nextStation = wing[1];
@@ -1283,7 +1283,9 @@ namespace EmulatedAerofly
                 significances.Sort((a, b) => b.Item2.CompareTo(a.Item2));
 
                 // significances is empty when no interior station has the same Flap as both
-                // neighbours, and then indexing [0] throws while Count is still above MaxCount.
+                // neighbours; the wing then stays above MaxCount.
+                if(significances.Count == 0)
+                    break;
                 int indexToRemove = significances[0].Item1;
                 SaveRemoveAt(indexToRemove);
                 significances.RemoveAt(0);
@@ -1302,9 +1304,8 @@ namespace EmulatedAerofly
         #region Debug
         /// <summary>
         /// Flags stations whose LE is smaller than TE, adjacent stations closer than 1e-5 apart,
-        /// and pairs where both Y and Z decrease, then re-parses obj as the constructor does. The
-        /// re-parse appends to this wing, so the Count &lt; 2 test there sees the old stations plus
-        /// the newly added ones.
+        /// and pairs where both Y and Z decrease, then re-parses obj into this wing as the
+        /// constructor does, replacing the stations it held.
         /// </summary>
         public List<DebugMessage> Debug(GenericObject file, GenericObject obj)
         {
@@ -1360,6 +1361,7 @@ namespace EmulatedAerofly
                 if(go.Name == "StationY")
                 {
                     count = TmConverter.SplitAtSpace(go.Value).Count;
+                    this.Clear();
                     for(int i = 0; i < count; i++)
                     {
                         this.Add(new AeroWingStation());

@@ -66,20 +66,21 @@ namespace EmulatedAerofly
 
         public static bool operator ==(AeroWingStation a, AeroWingStation b)
         {
-            // Every stored field is compared exactly. A null operand throws, because members are
-            // read directly.
+            // Every stored field is compared exactly. A null operand equals only another null.
+            if ((object)a == null || (object)b == null) return (object)a == (object)b;
             return (a.LE == b.LE) && (a.TE == b.TE) && (a.Y == b.Y) && (a.Z == b.Z) && (a.Incidence == b.Incidence) && (a.FlapFraction == b.FlapFraction) && (a.Flap == b.Flap);
         }
 
         public static bool operator !=(AeroWingStation a, AeroWingStation b)
         {
+            if ((object)a == null || (object)b == null) return (object)a != (object)b;
             return (a.LE != b.LE) || (a.TE != b.TE) || (a.Y != b.Y) || (a.Z != b.Z) || (a.Incidence != b.Incidence) || (a.FlapFraction != b.FlapFraction) || (a.Flap != b.Flap);
         }
 
         public override bool Equals(object obj)
         {
-            // A null argument throws here, since GetType is called on it.
-            if (obj.GetType() == typeof(AeroWingStation))
+            // A null argument goes to base.Equals, which gives false.
+            if (obj != null && obj.GetType() == typeof(AeroWingStation))
             {
                 return (this == (obj as AeroWingStation));
             }
@@ -91,9 +92,8 @@ namespace EmulatedAerofly
 
         public override int GetHashCode()
         {
-            // The hash comes from the object reference while equality compares values, so equal
-            // stations may hash differently in dictionaries.
-            return base.GetHashCode();
+            // Built from the values that equality compares, so equal stations hash alike.
+            return LE.GetHashCode() ^ TE.GetHashCode() ^ Y.GetHashCode() ^ Z.GetHashCode() ^ Incidence.GetHashCode() ^ FlapFraction.GetHashCode() ^ Flap.GetHashCode();
         }
 
         public override string ToString()

@@ -201,8 +201,9 @@ namespace EmulatedAerofly
 
         public float CalculateBestGlideRatio(out float angle,out float cl,out float cd,out float cm,float flapAngle)
         {
-            // Evaluates a single angle, AttachedCenter + AttachedRange, with no search over alpha.
-            OpenTK.Vector4 result = CalculateAtAlpha(AttachedCenter + AttachedRange, flapAngle);
+            // Evaluates a single angle, the upper end of the attached window that CalculateAtAlpha
+            // uses for this flap angle, with no search over alpha.
+            OpenTK.Vector4 result = CalculateAtAlpha(AttachedRange - AttachedCenter + AttachedCenterFlap * flapAngle, flapAngle);
             angle = result.X;
             cl = result.Y;
             cd = result.Z;

@@ -164,17 +164,27 @@ namespace EmulatedAerofly
         {
             float h = ISA.Troposhere.BaseGeometricAltitudeAboveMSL;
             float T = ISA.Troposhere.BaseTemerature;
-            // A single isothermal exponential at 288.15 K for every altitude. The scale height is
-            // R*T/(g*M), about 8435 m, so at 8435 m the pressure is about 101325 / e, or 37275 Pa.
-            return PressureSeaLevel * Convert.ToSingle(Math.Exp(-NatureConstants.GravitationalAcceleration * NatureConstants.MolarMassEarth * (altitude - h) / (NatureConstants.UniversalGasConstant * T)));
+            double pressure = PressureSeaLevel;
+            double gMR = NatureConstants.GravitationalAcceleration * NatureConstants.MolarMassEarth / NatureConstants.UniversalGasConstant;
+            // The layers TemperatureAt uses are crossed up to the altitude. A layer with lapse rate L
+            // scales the pressure by (T_top / T_base)^(-gM/(RL)), an isothermal layer by
+            // exp(-gM * dh / (RT)). 11000 m gives about 22630 Pa.
+            for (int n = 0; n < Atmosphere.Count - 1; n++)
+            {
+                h = Atmosphere[n].BaseGeometricAltitudeAboveMSL;
+                T = Atmosphere[n].BaseTemerature;
+                float L = Atmosphere[n].ThermalLapseRate;
+                float top = n < Atmosphere.Count - 2 ? Math.Min(altitude, Atmosphere[n + 1].BaseGeometricAltitudeAboveMSL) : altitude;
+                pressure *= L == 0 ? Math.Exp(-gMR * (top - h) / T) : Math.Pow((T + L * (top - h)) / T, -gMR / L);
+                if (top == altitude) break;
+            }
+            return Convert.ToSingle(pressure);
         }
         public static float DensityAt(float altitude)
         {
-            float h = ISA.Troposhere.BaseGeometricAltitudeAboveMSL;
-            float T = ISA.Troposhere.BaseTemerature;
-            // Uses the same exponent as the pressure, so density and pressure keep a fixed ratio
-            // at every altitude.
-            return AirDensitySeaLevel * Convert.ToSingle(Math.Exp(-NatureConstants.GravitationalAcceleration * NatureConstants.MolarMassEarth * (altitude - h) / (NatureConstants.UniversalGasConstant * T)));
+            // The gas law from sea level, with the pressure and temperature of the altitude's
+            // layer: rho = rho0 * (p / p0) * (T0 / T). Sea level gives AirDensitySeaLevel.
+            return AirDensitySeaLevel * PressureAt(altitude) / PressureSeaLevel * Troposhere.BaseTemerature / TemperatureAt(altitude);
         }
         #endregion
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using OpenTK;
 using OpenTK.Input;
@@ -1357,9 +1358,9 @@ namespace EmulatedAerofly
 
             foreach (Vector3 vector in contactCoordinates)
             {
-                // The vector values are joined with the current culture's float format rather than
-                // TmConverter, unlike the sizes.
-                coordinates += " (" + vector.X + " " + vector.Y + " " + vector.Z + ")";
+                // The vector values are written with the invariant float format and no added ".0",
+                // unlike the sizes.
+                coordinates += " (" + vector.X.ToString(CultureInfo.InvariantCulture) + " " + vector.Y.ToString(CultureInfo.InvariantCulture) + " " + vector.Z.ToString(CultureInfo.InvariantCulture) + ")";
             }
             coordinates += " ";
 
@@ -1464,6 +1465,9 @@ namespace EmulatedAerofly
             // set larger arrays to top and smaller to bottom
             Vector2[] T_Chamber = Contour_p1Top.Length >= Contour_p2Bottom.Length ? Contour_p1Top : Contour_p2Bottom;
             Vector2[] B_Chamber = Contour_p1Top.Length >= Contour_p2Bottom.Length ? Contour_p2Bottom : Contour_p1Top;
+            // When the halves were swapped, both are turned around, so the top still runs from the
+            // trailing edge forward and the bottom from the leading edge back.
+            if (T_Chamber != Contour_p1Top) { Array.Reverse(T_Chamber); Array.Reverse(B_Chamber); }
 
             Vector2[] Chamber = new Vector2[T_Chamber.Length];
 
@@ -1489,9 +1493,7 @@ namespace EmulatedAerofly
                 if (!x_located) // no corresponding bottom line X value found, calculate Y value by interpolation
                 {
                     // These defaults are used when no bottom point lies to the right of the top X.
-                    // They interpolate between the last and the first bottom point. If the first
-                    // bottom point already lies to the right, i_below becomes -1 and the index is
-                    // out of range.
+                    // They interpolate between the last and the first bottom point.
                     int i_below = B_Chamber.Length - 1;
                     int i_up = 0;
 

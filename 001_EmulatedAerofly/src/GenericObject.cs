@@ -447,7 +447,7 @@ namespace EmulatedAerofly
 		/// brackets in a comment slot, so CompileToString reproduces the source layout. '&lt;'
 		/// opens a child of the current object. Successive '[' groups fill type, then name, then
 		/// value. '&gt;' closes the object and attaches it to its parent. The parser returns the
-		/// first top-level object, or null on an unmatched '&gt;'.
+		/// first top-level object, and throws an ArgumentException on an unmatched '&gt;'.
 		/// </summary>
 		private static GenericObject FromReader(
 			Func<string> ReadLine,
@@ -535,17 +535,12 @@ namespace EmulatedAerofly
 						// or to the next object's slot 0.
 						comment = 6;
 						// The outermost object has no parent. A '>' that would close it means the
-						// brackets are unbalanced; the thrown exception is caught at once, so the
-						// caller only sees null.
+						// brackets are unbalanced, and the caller gets the exception.
 						if (current.Parent == null) {
-							try {
-								throw new ArgumentException(
-								                            "The file " + path_debug_info +
-								                            " could not be read. In line " + (linenr + 1).ToString() +
-								                            " this program threw an error whist reading the file.");
-							} catch {
-								return null;
-							}
+							throw new ArgumentException(
+							                            "The file " + path_debug_info +
+							                            " could not be read. In line " + (linenr + 1).ToString() +
+							                            " this program threw an error whist reading the file.");
 						}
 						current.Comment[5] = sb_comment.ToString();
 						current.Parent.Add(current);
@@ -614,27 +609,28 @@ namespace EmulatedAerofly
 			if (!File.Exists(path))
 				throw new ArgumentException("The file could not be opened because it was not found!\n"+path);
 			
-			StreamReader sr = new StreamReader(path);
-			GenericObject obj = GenericObject.FromReader(sr.ReadLine,
-			                                             ()=>
-			                                             {
-				return !sr.EndOfStream;
-			                                             },
-			                                             path);
-			sr.Close();
-			return obj;
+			using (StreamReader sr = new StreamReader(path)) {
+				GenericObject obj = GenericObject.FromReader(sr.ReadLine,
+				                                             ()=>
+				                                             {
+					return !sr.EndOfStream;
+				                                             },
+				                                             path);
+				return obj;
+			}
 		}
 
 		public bool Save(string path)
 		{
 			try {
-				FileStream MyFileStream = new FileStream(path, FileMode.Create);
-				Encoding Win1252 = Encoding.GetEncoding(1252);
-				StreamWriter MyStreamWriter = new StreamWriter(MyFileStream,Encoding.UTF8);
-				MyStreamWriter.NewLine = "\r\n";
-				MyStreamWriter.Write(
-					CompileToString().Replace("\n", "\r\n"));
-				MyStreamWriter.Close();
+				using (FileStream MyFileStream = new FileStream(path, FileMode.Create)) {
+					Encoding Win1252 = Encoding.GetEncoding(1252);
+					StreamWriter MyStreamWriter = new StreamWriter(MyFileStream,Encoding.UTF8);
+					MyStreamWriter.NewLine = "\r\n";
+					MyStreamWriter.Write(
+						CompileToString().Replace("\n", "\r\n"));
+					MyStreamWriter.Close();
+				}
 				return true;
 			} catch {
 				return false;
@@ -990,7 +986,7 @@ namespace EmulatedAerofly
 									if (newObj[j].Name == old.parameters[i].Name) {
 										nthEqualOld++;
 										if (nthEqualOld != oldIn_i) {
-											insertAfter = nthEqualOld;
+											insertAfter = j;
 											continue;
 										}
 										newObj[j].Value = old.parameters[i].Value;
@@ -1015,9 +1011,8 @@ namespace EmulatedAerofly
 										adding.Value = old.parameters[i].Value;
 										if (old.parameters[i].Comment != null)
 											old.parameters[i].Comment.CopyTo(adding.Comment, 0);
-										// insertAfter holds the same-name occurrence count, not a
-										// list index. Inserting at insertAfter + 1 is a position
-										// within the whole template list.
+										// insertAfter is the list index of the last template entry
+										// of the same name, so the repeat goes right after it.
 										if (insertAfter + 1 < newObj.Count)
 											newObj.Insert(insertAfter + 1, adding);
 										else newObj.Add(adding);
@@ -1043,9 +1038,9 @@ namespace EmulatedAerofly
 										   ) {
 											List<string> strArr = TmConverter.SplitAtSpace(obj.Value);
 											bool changed = false;
-											while (strArr.Count() < Y_count){
+											while (strArr.Count() > 0 && strArr.Count() < Y_count){
 												// A list that parsed to nothing has no last element
-												// to repeat, and Last() throws.
+												// to repeat, and stays empty.
 												strArr.Add(strArr.Last());
 												changed = true;
 											}

@@ -592,9 +592,10 @@ namespace EmulatedAerofly
         /// <param name="orientation">Matrix3 to be normalized</param>
         public static void Normalize(ref Matrix3 orientation)
         {
-            // The sign is tested before normalising. Normalising keeps the sign, so the result
-            // always ends with m11 >= 0.
-            if (orientation[0, 0] < 0f)
+            // Normalising divides by the determinant, so m11 ends negative when its sign and the
+            // determinant's differ. That is tested before normalising, so the result always ends
+            // with m11 >= 0.
+            if (orientation[0, 0] * orientation.Determinant < 0f)
             {
                 orientation.Normalize();
                 Maths.Multiply(-1f, ref orientation);

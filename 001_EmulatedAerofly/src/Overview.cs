@@ -82,11 +82,11 @@ namespace EmulatedAerofly
             // With zero span the previous value is kept.
             if (WingSpan != 0)
                 WingMAC = WingArea / WingSpan;
-            // With zero area the wing loading keeps its previous value instead of becoming
-            // infinity.
-            if (WingArea != 0)
+            // The wing loading uses the main wing area. With zero area it keeps its previous value
+            // instead of becoming infinity.
+            if (MainWingArea != 0)
             {
-                WingLoadKG = Mass / WingArea;
+                WingLoadKG = Mass / MainWingArea;
                 WingLoad = WingLoadKG * (float)NatureConstants.GravitationalAcceleration;
             }
             // Mass is never zero after init, but a tmd with zero CG weight would make these

@@ -137,8 +137,9 @@ namespace EmulatedAerofly
         /// <returns></returns>
         public PartCategorization<T1> CreateMatching<T1>(IEnumerable<T1> itemsToMatch, Func<T, string> getNameFunctionT, Func<T1, string> getNameFunctionT1)
         {
-            // New categorization with the default names, since CategoryNames is not copied.
+            // New categorization with this one's names, so added categories are matched too.
             var matches = new PartCategorization<T1>();
+            matches.CategoryNames = new List<string>(categoryNames);
             matches.CreateCategories();
             matches.InitializeParts();
 
@@ -154,7 +155,7 @@ namespace EmulatedAerofly
 
             for (int i = 0; i < categories.Count; i++)
             {
-                // Assumes the new instance has at least as many categories as this one.
+                // The new instance has one category per name, as many as this one.
                 matches.categories[i] = this.categories[i].Match(itemsToMatch, getNameFunctionT, getNameFunctionT1);
             }
 
@@ -223,13 +224,13 @@ namespace EmulatedAerofly
                 {
                     var name = getNameFunction(ctrlItem.Name);
                     // Control surfaces attach to the wing whose name matches after the word swap,
-                    // e.g. "LeftAileron" to "LeftWing".
-                    if ((name.Replace("Aileron", "Wing") == nodeName) ||
+                    // e.g. "LeftAileron" to "LeftWing". A part in both lists is not put under itself.
+                    if (name != nodeName && ((name.Replace("Aileron", "Wing") == nodeName) ||
                         (name.Replace("Flap", "Wing") == nodeName) ||
                         (name.Replace("Elevator", "Stabilizer") == nodeName) ||
                         (name.Replace("Rudder", "Stabilizer") == nodeName) ||
                         (name == "Rudder" && nodeName == "VerticalStabilizer") ||
-                        (name == "Elevator" && nodeName == "HorizontalStabilizer"))
+                        (name == "Elevator" && nodeName == "HorizontalStabilizer")))
                     {
                         // The control surface is added to the wing but also stays in
                         // ControlSurfaces.
@@ -250,7 +251,7 @@ namespace EmulatedAerofly
             {
                 var rigidGroup = new List<NestedItem<T>>();
                 rigidGroup = category.FilterStarsWith(category[i].Name, getNameFunction);
-                rigidGroup.AddRange(category.FilterStarsWith(shortCamel(category[i].Name), getNameFunction));
+                rigidGroup.AddRange(category.FilterStarsWith(shortCamel(category[i].Name, getNameFunction), getNameFunction));
                 // Needs more than two matches; the item always matches itself, and may be counted
                 // twice when its capitals begin its name. Each part is then nested only once.
                 if (rigidGroup.Count > 2)
@@ -363,7 +364,7 @@ namespace EmulatedAerofly
         /// </summary>
         void groupRigids(Func<T, string> getNameFunction)
         {
-            var fuselage = findFuselage();
+            var fuselage = findFuselage(getNameFunction);
             if (fuselage != null)
             {
                 foreach (var item in Default)
@@ -391,7 +392,7 @@ namespace EmulatedAerofly
             {
                 for (int i = 0; i < this["AeroFuselages"].Count(); i++)
                 {
-                    if ((this["AeroFuselages"][i].Name != null) && this["AeroFuselages"][i].Name.ToString().Contains("Glass"))
+                    if ((this["AeroFuselages"][i].Name != null) && getNameFunction(this["AeroFuselages"][i].Name).Contains("Glass"))
                     {
                         this["AeroFuselages"].First().Add(this["AeroFuselages"][i]);
                         this["AeroFuselages"].RemoveAt(i);
@@ -405,10 +406,10 @@ namespace EmulatedAerofly
         /// Keeps characters unchanged by ToUpper, so digits and punctuation stay too; "LeftWing2"
         /// gives "LW2".
         /// </summary>
-        string shortCamel(T obj)
+        string shortCamel(T obj, Func<T, string> getNameFunction)
         {
             var shortName = "";
-            var name = obj.ToString();
+            var name = getNameFunction(obj);
             for (int i = 0; i < name.Length; i++)
             {
                 var ch = name[i];
@@ -421,11 +422,11 @@ namespace EmulatedAerofly
             return shortName;
         }
 
-        NestedItem<T> findFuselage()
+        NestedItem<T> findFuselage(Func<T, string> getNameFunction)
         {
             foreach (var item in this["RigidBodies"])
             {
-                if (item.Name.ToString() == "Fuselage")
+                if (getNameFunction(item.Name) == "Fuselage")
                 {
                     return item;
                 }

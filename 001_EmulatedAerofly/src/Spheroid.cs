@@ -64,12 +64,14 @@ namespace EmulatedAerofly
         }
 
         /// <summary>
-        /// Surface area of the ellipsoid.
+        /// Surface area of the ellipsoid. A sphere, where both formulas divide by a zero
+        /// excentricity, gives 4πr².
         /// </summary>
         public double SurfaceArea
         {
             get
             {
+                if (RadiusPole == RadiusEquator) return 4 * Math.PI * RadiusEquator * RadiusEquator;
                 return Oblate ? SurfaceAreaOblate() : SurfaceAreaProlate();
             }
         }

@@ -124,13 +124,13 @@ namespace EmulatedAerofly
         public static string ToString(bool a) { return a ? "true" : "false"; }
         public static string ToString(int a) { return Convert.ToString(a, GetNumberFormatInfo()); }
         /// <summary>
-        /// Appends ".0" when there is no decimal point, so 3 is written as "3.0" and the value
-        /// reads back as a float.
+        /// Appends ".0" when there is neither a decimal point nor an exponent, so 3 is written as
+        /// "3.0" and the value reads back as a float; 0.00001 stays "1E-05".
         /// </summary>
         public static string ToString(float fl)
         {
             string str = Convert.ToString(fl, GetNumberFormatInfo());
-            if (!str.Contains("."))
+            if (!str.Contains(".") && !str.Contains("E"))
                 str += ".0";
             return str;
         }
@@ -463,13 +463,13 @@ namespace EmulatedAerofly
         }
 
         /// <summary>
-        /// float.Parse uses the current culture, so under a comma-decimal culture "0.5" parses
-        /// differently than it does with ToSingle.
+        /// Parses with the invariant culture, as ToSingle does, so "0.5" is one half under any
+        /// culture. A bad token throws.
         /// </summary>
         public static float[] ToFloatArray(string s)
         {
             return Array.ConvertAll<string, float>(
-                s.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), float.Parse
+                s.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), f => float.Parse(f, CultureInfo.InvariantCulture)
             );
         }
 

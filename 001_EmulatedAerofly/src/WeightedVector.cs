@@ -88,7 +88,8 @@ namespace EmulatedAerofly
         public static bool operator == (WeightedVector a, WeightedVector b)
         {
             // Exact float comparison, so a weight or coordinate that differs only by rounding
-            // makes two vectors unequal.
+            // makes two vectors unequal. A null operand equals only another null.
+            if ((object)a == null || (object)b == null) return (object)a == (object)b;
             return a.weight == b.weight && a.R0.X == b.R0.X && a.R0.Y == b.R0.Y && a.R0.Z == b.R0.Z;
         }
         /// <summary>
@@ -99,6 +100,7 @@ namespace EmulatedAerofly
         /// <returns>True if they are not equal</returns>
         public static bool operator != (WeightedVector a, WeightedVector b)
         {
+            if ((object)a == null || (object)b == null) return (object)a != (object)b;
             return a.weight != b.weight || a.R0.X != b.R0.X || a.R0.Y != b.R0.Y || a.R0.Z != b.R0.Z;
         }
         /// <summary>
@@ -131,9 +133,9 @@ namespace EmulatedAerofly
         /// <returns>True wheter the switched object is the same as this one</returns>
         public override bool Equals(object obj)
         {
-            // Only the exact WeightedVector type can compare equal; a derived type always gives
-            // false.
-            return obj.GetType() == typeof(WeightedVector) ? this == (WeightedVector)obj : false;
+            // Only the exact WeightedVector type can compare equal; a derived type or null always
+            // gives false.
+            return obj != null && obj.GetType() == typeof(WeightedVector) ? this == (WeightedVector)obj : false;
         }
         /// <summary>
         /// GetHashCode overload.
@@ -141,7 +143,7 @@ namespace EmulatedAerofly
         /// <returns>Hash code</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return weight.GetHashCode() ^ R0.GetHashCode();
         }
     }
 }
