@@ -162,8 +162,6 @@ namespace EmulatedAerofly
         /// <returns>Air pressure in Pa</returns>
         public static float PressureAt(float altitude)
         {
-            float h = ISA.Troposhere.BaseGeometricAltitudeAboveMSL;
-            float T = ISA.Troposhere.BaseTemerature;
             double pressure = PressureSeaLevel;
             double gMR = NatureConstants.GravitationalAcceleration * NatureConstants.MolarMassEarth / NatureConstants.UniversalGasConstant;
             // The layers TemperatureAt uses are crossed up to the altitude. A layer with lapse rate L
@@ -171,8 +169,8 @@ namespace EmulatedAerofly
             // exp(-gM * dh / (RT)). 11000 m gives about 22630 Pa.
             for (int n = 0; n < Atmosphere.Count - 1; n++)
             {
-                h = Atmosphere[n].BaseGeometricAltitudeAboveMSL;
-                T = Atmosphere[n].BaseTemerature;
+                float h = Atmosphere[n].BaseGeometricAltitudeAboveMSL;
+                float T = Atmosphere[n].BaseTemerature;
                 float L = Atmosphere[n].ThermalLapseRate;
                 float top = n < Atmosphere.Count - 2 ? Math.Min(altitude, Atmosphere[n + 1].BaseGeometricAltitudeAboveMSL) : altitude;
                 pressure *= L == 0 ? Math.Exp(-gMR * (top - h) / T) : Math.Pow((T + L * (top - h)) / T, -gMR / L);
