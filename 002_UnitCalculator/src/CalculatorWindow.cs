@@ -70,10 +70,10 @@ namespace UnitCalculator {
 		/// Example: 1 in ft gives 0.3048 m, which gives 30.48 in cm.
 		/// </summary>
 		private void calculate() {
-			var a = this.import(this.textBoxLeft.Text);
-			var c = (this.comboBoxLeft.SelectedItem as Unit).ToStandard(a);
-			var b = (this.comboBoxRight.SelectedItem as Unit).FromStandard(c);
-			this.textBoxRight.Text = this.export(b);
+			var input = this.import(this.textBoxLeft.Text);
+			var standard = (this.comboBoxLeft.SelectedItem as Unit).ToStandard(input);
+			var output = (this.comboBoxRight.SelectedItem as Unit).FromStandard(standard);
+			this.textBoxRight.Text = this.export(output);
 		}
 		private double import(string text) {
 			if(string.IsNullOrWhiteSpace(text)) return 0.0d;
@@ -98,7 +98,7 @@ namespace UnitCalculator {
 		private void buttonCalculate_Click(object sender, EventArgs e) {
 			this.calculate();
 		}
-		private void button2_Click(object sender, EventArgs e) {
+		private void buttonSwitch_Click(object sender, EventArgs e) {
 			this.switchInputs();
 		}
 		private void textBoxLeft_KeyPress(object sender, KeyPressEventArgs e) {
@@ -174,7 +174,7 @@ namespace UnitCalculator {
 			this.buttonSwitch.TabIndex = 2;
 			this.buttonSwitch.Text = "<- Switch ->";
 			this.buttonSwitch.UseVisualStyleBackColor = true;
-			this.buttonSwitch.Click += new System.EventHandler(this.button2_Click);
+			this.buttonSwitch.Click += new System.EventHandler(this.buttonSwitch_Click);
 			// 
 			// textBoxLeft
 			// 

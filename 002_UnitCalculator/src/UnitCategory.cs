@@ -317,9 +317,9 @@ namespace UnitCalculator {
 
 		public static Unit GramCalorie = new Unit("cal.", 4.184);
 		/// <summary>
-		/// 1000 × 4 + 184 = 4184 J, a thousand gram calories.
+		/// A thousand gram calories, 4184 J.
 		/// </summary>
-		public static Unit KiloCalorie = new Unit("kcal.", 1000 * 4 + 184);
+		public static Unit KiloCalorie = new Unit("kcal.", 1000.0 * GramCalorie.ScaleFactor);
 
 		public static Unit WattHour = new Unit("Wh", 3.6E3);
 		public static Unit KiloWattHour = new Unit("kWh", 3.6E6);
@@ -425,7 +425,7 @@ namespace UnitCalculator {
 		/// <summary>
 		/// One pound accelerated at one foot per second squared: 0.45359237 × 0.3048 ≈ 0.138255 N.
 		/// </summary>
-		public static Unit Poundal = new Unit("pdl = lb ft/s²", 1.0 * MassUnits.Pound.ScaleFactor * LengthUnits.Feet.ScaleFactor);
+		public static Unit Poundal = new Unit("pdl = lb ft/s²", MassUnits.Pound.ScaleFactor * LengthUnits.Feet.ScaleFactor);
 		public override List<Unit> GetAll() {
 			return new List<Unit> {
 				Newton,
