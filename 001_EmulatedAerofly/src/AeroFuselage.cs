@@ -461,10 +461,9 @@ namespace EmulatedAerofly
             {
                 fuselage.Insert(index, stat);
             }
-            int id = index;
 
             fuselage.SetObject(ref obj);
-            return id;
+            return index;
         }
         /// <summary>
         /// The test is half-open: r0 at a.X is outside and r0 at b.X is inside. It works for either
@@ -754,7 +753,7 @@ namespace EmulatedAerofly
         {
             List<DebugMessage> messages = new List<DebugMessage>();
 
-            float delta = (float)1e-5;
+            float delta = 1e-5f;
 
             // Order and spacing are checked for two or more stations.
             if (Count > 1)

@@ -462,7 +462,7 @@ namespace EmulatedAerofly
                     if(isBetween(ref r0, ref a, ref b, vertical))
                     {
                         // Set the neighbours and save the correct index
-                        index = i + 1; ;
+                        index = i + 1;
                         prevStation = a;
                         nextStation = b;
                         break;
@@ -558,13 +558,11 @@ namespace EmulatedAerofly
             // Inset into the wing
             wing.Insert(index, newItem);
 
-            // Save it as an tmobj
-            int output = index;
             // Writes the updated stations back into obj; the return value is the list position of
             // the new station.
             wing.SetObject(ref obj, true);
 
-            return output;
+            return index;
         }
 
         /// <summary>
@@ -705,8 +703,7 @@ namespace EmulatedAerofly
                 float A = 0;
                 for(int i = 1; i < Count; i++)
                 {
-                    float A2 = AreaBetweenTwoStations(i, i - 1);
-                    A += A2;
+                    A += AreaBetweenTwoStations(i, i - 1);
                 }
                 return A;
             }
@@ -1069,7 +1066,6 @@ namespace EmulatedAerofly
         private void reduceStationCountAbsurd()
         {
             float threshold = 0.4f;
-            int step = 0;
             float avgInc = 0;
             
             // calculate the average station incidents
@@ -1102,7 +1098,6 @@ namespace EmulatedAerofly
                 if (removeElement < 0)
                     break;
                 SaveRemoveAt(removeElement);
-                step++;
             }
         }
 

@@ -383,9 +383,7 @@ namespace EmulatedAerofly
 
 
             //Move the first rigidbody
-            Vector3? value1 = rigidBodies.First().R0();
-            value1 = val;
-            rigidBodies.First().Move(value1.Value, EditUpdateKind.Absolute);
+            rigidBodies.First().Move(val, EditUpdateKind.Absolute);
 
             //Return the first rigidbody
             return rigidBodies.First();
@@ -899,7 +897,7 @@ namespace EmulatedAerofly
         /// <param name="CLmax">CL max.</param>
         public static float ExpectedAirspeed(float mass, float mainWingArea, float CLmax)
         {
-            float airdensity = 1.225f;
+            float airdensity = ISA.AirDensitySeaLevel;
             float gravitational_acceleration = 9.807f;
             // The stall speed comes from m g = 0.5 rho V^2 S ClMax at sea-level density. For 1000
             // kg, 16 m^2 and ClMax 1.257 it is about 28.2 m/s. A zero wing area or ClMax gives an
@@ -1188,8 +1186,7 @@ namespace EmulatedAerofly
             {
                 if (gos.Name == "MaximumThrust")
                 {
-                    float tmpthrust = gos.Value.ToSingle();
-                    thrust += tmpthrust;
+                    thrust += gos.Value.ToSingle();
                 }
             }
 
@@ -1234,8 +1231,7 @@ namespace EmulatedAerofly
                 // counted twice.
                 if (gos.Name == "PowerMax" || gos.Name == "RatedPower")
                 {
-                    float tmppower = gos.Value.ToSingle();
-                    power += tmppower;
+                    power += gos.Value.ToSingle();
                 }
             }
 
@@ -1637,11 +1633,11 @@ namespace EmulatedAerofly
             cmAlpha = (0.25 - hNeutral) * (cmIntAlpha1 - cmIntAlpha) / epsilon;
             double xac = (1 / Math.PI) * A - A_1 / 2;
 
-            cl0 = Math.Round(cl0, 6);
-            cm = Math.Round(cm, 6);
-            clAlpha = Math.Round(clAlpha, 6);
-            cmAlpha = Math.Round(cmAlpha, 6);
-            xac = Math.Round(xac, 6);
+            cl0 = Math.Round(cl0, ROUND);
+            cm = Math.Round(cm, ROUND);
+            clAlpha = Math.Round(clAlpha, ROUND);
+            cmAlpha = Math.Round(cmAlpha, ROUND);
+            xac = Math.Round(xac, ROUND);
 
             // The NACA0009 record is used as a template. Only the entries matched below are
             // overwritten, and any other entries keep the template's values.

@@ -21,8 +21,8 @@ namespace EmulatedAerofly
         public CoordinateSet(string vector)
         {
             var d = TmConverter.SplitAtSpace(vector);
-            Longitude = Convert.ToDouble((string)d[0]);
-            Latitude = Convert.ToDouble((string)d[1]);
+            Longitude = Convert.ToDouble(d[0]);
+            Latitude = Convert.ToDouble(d[1]);
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace EmulatedAerofly
         /// <summary>
         /// Dry air
         /// </summary>
-        public static Gas DryAir = new Gas { Kappa = (float)1.402, SpecificGasConstant = (float)287.058, SutherlandsConstant = 120, ReferenceTemperature = 291.15, ReferenceViscosity = 18.27E-06, MeanFreePath = 1.512041288E-06, HeatCapacityIsobar = 1003.5f, HeatCapacityIsochore = 716.442f };
+        public static Gas DryAir = new Gas { Kappa = 1.402f, SpecificGasConstant = 287.058f, SutherlandsConstant = 120, ReferenceTemperature = 291.15, ReferenceViscosity = 18.27E-06, MeanFreePath = 1.512041288E-06, HeatCapacityIsobar = 1003.5f, HeatCapacityIsochore = 716.442f };
     }
     /// <summary>
     /// Gas class

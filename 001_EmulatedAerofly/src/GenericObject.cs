@@ -624,7 +624,6 @@ namespace EmulatedAerofly
 		{
 			try {
 				using (FileStream MyFileStream = new FileStream(path, FileMode.Create)) {
-					Encoding Win1252 = Encoding.GetEncoding(1252);
 					StreamWriter MyStreamWriter = new StreamWriter(MyFileStream,Encoding.UTF8);
 					MyStreamWriter.NewLine = "\r\n";
 					MyStreamWriter.Write(
@@ -2403,7 +2402,7 @@ namespace EmulatedAerofly
 							float f = TmConverter.ToSingle(obj.value);
 							// Rounded to six decimals, the precision the file stores, e.g.
 							// 0.12345678 becomes 0.123457.
-							f = (float)Math.Round((double)f, 6);
+							f = (float)Math.Round(f, 6);
 							obj.Value = TmConverter.ToString(f, false);
 							break;
 						case "bool":
@@ -2467,7 +2466,7 @@ namespace EmulatedAerofly
 					switch (obj.type) {
 						case "float64":
 							float f = TmConverter.ToSingle(obj.value);
-							f = (float)Math.Round((double)f, 6);
+							f = (float)Math.Round(f, 6);
 							obj.Value = TmConverter.ToString(-1.0f * f, false);
 							break;
 						case "bool":

@@ -21,7 +21,7 @@ namespace EmulatedAerofly
         {
             // Pitch is shifted by pi/2, so pitch 0 gives (0, 0, distance) on the +Z axis. Pitch
             // pi/2 with yaw 0 gives (0, distance, 0).
-            return new Vector3(-Convert.ToSingle(distance * Math.Sin((double)yaw) * Math.Cos((double)pitch + Math.PI / 2d)), -Convert.ToSingle(distance * Math.Cos((double)yaw) * Math.Cos((double)pitch + Math.PI / 2d)), Convert.ToSingle(distance * Math.Sin((double)pitch + Math.PI / 2d)));
+            return new Vector3(-Convert.ToSingle(distance * Math.Sin(yaw) * Math.Cos(pitch + Math.PI / 2d)), -Convert.ToSingle(distance * Math.Cos(yaw) * Math.Cos(pitch + Math.PI / 2d)), Convert.ToSingle(distance * Math.Sin(pitch + Math.PI / 2d)));
         }
         /// <summary>
         /// Rounds a transformation matrix by a certain amount of decimals after the comma.
@@ -35,7 +35,7 @@ namespace EmulatedAerofly
                 for (int j = 0; j < 4; j++)
                 {
                     // The matrix is changed in place through the ref parameter.
-                    matrix[n, j] = Convert.ToSingle(Math.Round((double)matrix[n, j], decimals));
+                    matrix[n, j] = Convert.ToSingle(Math.Round(matrix[n, j], decimals));
                 }
             }
         }
@@ -50,7 +50,7 @@ namespace EmulatedAerofly
             {
                 for (int j = 0; j < 3; j++)
                 {
-                    matrix[n, j] = Convert.ToSingle(Math.Round((double)matrix[n, j], decimals));
+                    matrix[n, j] = Convert.ToSingle(Math.Round(matrix[n, j], decimals));
                 }
             }
         }
@@ -63,7 +63,7 @@ namespace EmulatedAerofly
         {
             for (int n = 0; n < 3; n++)
             {
-                v[n] = Convert.ToSingle(Math.Round((double)v[n], decimals));
+                v[n] = Convert.ToSingle(Math.Round(v[n], decimals));
             }
         }
         /// <summary>
@@ -80,7 +80,7 @@ namespace EmulatedAerofly
             v.R0 = rTemp;
             // Math.Round without a mode rounds halves to even, so 2.5 kg becomes 2 kg and 3.5 kg
             // becomes 4 kg.
-            v.Weight = (float)Math.Round((double)v.Weight);
+            v.Weight = (float)Math.Round(v.Weight);
         }
         /// <summary>
         /// Creates a transformation matrix by a given translation, rotation vector (given in rad) and scale. The order of the transformations is scale, rotX, rotY, rotZ, translation.
@@ -93,8 +93,7 @@ namespace EmulatedAerofly
         /// <returns>Transformation matrix</returns>
         public static Matrix4 CreateTransformationMatrix(Vector3 translation, float rotX, float rotY, float rotZ, float scale)
         {
-            Matrix4 tempMatrix = new Matrix4();
-            tempMatrix = Matrix4.Identity;
+            Matrix4 tempMatrix = Matrix4.Identity;
             // Each step multiplies on the left. In OpenTK's row-vector convention the left factor
             // is applied first, so every later line's transform runs before all earlier ones.
             tempMatrix = Matrix4.CreateTranslation(translation) * tempMatrix;
@@ -119,18 +118,18 @@ namespace EmulatedAerofly
             translation = transformation.ExtractTranslation();
             // The translation is rounded again after extraction so it matches the rounded matrix
             // at the same precision.
-            translation.X = Convert.ToSingle(Math.Round((double)translation.X, decNum));
-            translation.Y = Convert.ToSingle(Math.Round((double)translation.Y, decNum));
-            translation.Z = Convert.ToSingle(Math.Round((double)translation.Z, decNum));
+            translation.X = Convert.ToSingle(Math.Round(translation.X, decNum));
+            translation.Y = Convert.ToSingle(Math.Round(translation.Y, decNum));
+            translation.Z = Convert.ToSingle(Math.Round(translation.Z, decNum));
             scale = transformation.ExtractScale();
             Quaternion q = transformation.ExtractRotation();
             // Normalising before rounding keeps the components in [-1, 1] and the rotation a pure
             // rotation.
             q.Normalize();
-            q.X = Convert.ToSingle(Math.Round((double)q.X, decNum));
-            q.Y = Convert.ToSingle(Math.Round((double)q.Y, decNum));
-            q.Z = Convert.ToSingle(Math.Round((double)q.Z, decNum));
-            q.W = Convert.ToSingle(Math.Round((double)q.W, decNum));
+            q.X = Convert.ToSingle(Math.Round(q.X, decNum));
+            q.Y = Convert.ToSingle(Math.Round(q.Y, decNum));
+            q.Z = Convert.ToSingle(Math.Round(q.Z, decNum));
+            q.W = Convert.ToSingle(Math.Round(q.W, decNum));
             Matrix3 rotationMatrix = Matrix3.CreateFromQuaternion(q);
             Round(ref rotationMatrix, decNum);
             // The Euler angles are read from the rounded rotation matrix. OpenTK's rotation
@@ -431,7 +430,7 @@ namespace EmulatedAerofly
             // gives floor(2.09) + 2 = 4.
             if (Math.Abs(value) >= 10f)
             {
-                num = Math.Log10((double)(Math.Abs(value)));
+                num = Math.Log10(Math.Abs(value));
             }
             return Convert.ToInt32(Math.Floor(num)) + (value < 0 ? 2 : 1);
         }
@@ -483,7 +482,7 @@ namespace EmulatedAerofly
                     sum += v;
                 }
                 // Example: two tied vertices (1,0,0) and (1,2,0) return (1,1,0).
-                return sum / (float)vertices.Count;
+                return sum / vertices.Count;
             }
         }
         /// <summary>
@@ -532,7 +531,7 @@ namespace EmulatedAerofly
                 {
                     sum += v;
                 }
-                return sum / (float)vertices.Count;
+                return sum / vertices.Count;
             }
         }
         /// <summary>

@@ -61,9 +61,7 @@ namespace EmulatedAerofly
             var size = categoryNames.IndexOf(name);
             if (size != -1 && size < categories.Count)
             {
-                {
-                    return categories[size];
-                }
+                return categories[size];
             }
             else
             {
@@ -249,8 +247,7 @@ namespace EmulatedAerofly
         {
             for (int i = 0; i < category.Count(); i++)
             {
-                var rigidGroup = new List<NestedItem<T>>();
-                rigidGroup = category.FilterStarsWith(category[i].Name, getNameFunction);
+                var rigidGroup = category.FilterStarsWith(category[i].Name, getNameFunction);
                 rigidGroup.AddRange(category.FilterStarsWith(shortCamel(category[i].Name, getNameFunction), getNameFunction));
                 // Needs more than two matches; the item always matches itself, and may be counted
                 // twice when its capitals begin its name. Each part is then nested only once.

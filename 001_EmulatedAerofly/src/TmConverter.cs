@@ -155,11 +155,10 @@ namespace EmulatedAerofly
         }
         public static string ToString(int i, bool spaceOrMinus, int mostDigits)
         {
-            int max = mostDigits;
             int has = Maths.LeadingDigits(i);
             // The left padding is always mostDigits - 1 whatever the value, and the right padding
             // fills up to 8 places after the number.
-            return GetEmptySpaces(max - 1) + i.ToString(CultureInfo.InvariantCulture) + GetEmptySpaces(8 - has);
+            return GetEmptySpaces(mostDigits - 1) + i.ToString(CultureInfo.InvariantCulture) + GetEmptySpaces(8 - has);
         }
 
         /// <summary>
