@@ -651,7 +651,7 @@ namespace EmulatedAerofly
             int id = 1;
             while (id < this.Count() - 1)
             {
-                bool removed = true;
+                bool advance = true;
                 // Neighbours are compared for exact float equality, Y with the next station and Z
                 // with the previous one.
                 if (this[id].Y == this[id + 1].Y && this[id].Z == this[id - 1].Z)
@@ -662,19 +662,19 @@ namespace EmulatedAerofly
 
                     // Height slopes on both sides of the station are compared alongside the width
                     // slopes.
-                    float wSlope = (this[id].Height - this[id - 1].Height) / (this[id].X - this[id - 1].X);
-                    float wSlopePrev = (this[id + 1].Height - this[id].Height) / (this[id + 1].X - this[id].X);
+                    float hSlopeF = (this[id].Height - this[id - 1].Height) / (this[id].X - this[id - 1].X);
+                    float hSlopeL = (this[id + 1].Height - this[id].Height) / (this[id + 1].X - this[id].X);
 
-                    if (Maths.AreAboutEqual(wSlopeF, wSlopeL) && Maths.AreAboutEqual(wSlope, wSlopePrev) && this.Count() > 2)
+                    if (Maths.AreAboutEqual(wSlopeF, wSlopeL) && Maths.AreAboutEqual(hSlopeF, hSlopeL) && this.Count() > 2)
                     {
                         RemoveAt(id);
                         // After a removal the same index is examined again, now holding the next
                         // station.
-                        removed = false;
+                        advance = false;
 
                     }
                 }
-                if (removed)
+                if (advance)
                 {
                     id++;
                 }

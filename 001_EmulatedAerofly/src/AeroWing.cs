@@ -316,7 +316,7 @@ namespace EmulatedAerofly
             foreach(AeroWingStation station in this)
             {
                 // Find the value that needs the largest number of leading digits
-                List<int> decimalPositions = new List<int>
+                List<int> leadingDigits = new List<int>
                 {
                     Maths.LeadingDigits(station.LE),
                     Maths.LeadingDigits(station.TE),
@@ -327,17 +327,17 @@ namespace EmulatedAerofly
                 };
                 // The largest leading-digit count among this station's values is used, so all of
                 // its numbers get the same number of integer digits.
-                decimalPositions.Sort();
-                int leadingZeros = decimalPositions.Last();
+                leadingDigits.Sort();
+                int maxLeadingDigits = leadingDigits.Last();
 
 
-                string LE = TmConverter.ToString(station.LE, true, leadingZeros);
-                string TE = TmConverter.ToString(station.TE, true, leadingZeros);
-                string Y = TmConverter.ToString(station.Y, true, leadingZeros);
-                string Z = TmConverter.ToString(station.Z, true, leadingZeros);
-                string Incidence = TmConverter.ToString(station.Incidence, true, leadingZeros);
-                string FlapFraction = TmConverter.ToString(station.FlapFraction, true, leadingZeros);
-                string Flap = TmConverter.ToString(station.Flap, true, leadingZeros);
+                string LE = TmConverter.ToString(station.LE, true, maxLeadingDigits);
+                string TE = TmConverter.ToString(station.TE, true, maxLeadingDigits);
+                string Y = TmConverter.ToString(station.Y, true, maxLeadingDigits);
+                string Z = TmConverter.ToString(station.Z, true, maxLeadingDigits);
+                string Incidence = TmConverter.ToString(station.Incidence, true, maxLeadingDigits);
+                string FlapFraction = TmConverter.ToString(station.FlapFraction, true, maxLeadingDigits);
+                string Flap = TmConverter.ToString(station.Flap, true, maxLeadingDigits);
 
                 List<int> maxLengths = new List<int>
                 {
@@ -681,15 +681,15 @@ namespace EmulatedAerofly
             get
             {
                 // With fewer than two stations Y starts at 1, so Span returns 1 and not 0.
-                float Z2 = 0; float Y = 1;
+                float Z = 0; float Y = 1;
                 if(Count >= 2)
                 {
                     // The straight distance from the first to the last station in the Y-Z plane.
                     // For example, dY = 3 and dZ = 4 give 5. Intermediate kinks are not followed.
                     Y = (this[Count - 1].Y - this[0].Y);
-                    Z2 = (this[Count - 1].Z - this[0].Z);
+                    Z = (this[Count - 1].Z - this[0].Z);
                 }
-                return Convert.ToSingle(Math.Sqrt((Z2 * Z2) + (Y * Y))); // Pythagoras
+                return Convert.ToSingle(Math.Sqrt((Z * Z) + (Y * Y))); // Pythagoras
             }
         }
 
@@ -1235,11 +1235,11 @@ namespace EmulatedAerofly
                         Vector3 TE_PREV = this[i - 1].TEPoint;
                         Vector3 TE_NEXT = this[i + 1].TEPoint;
 
-                        Vector3 DIR_LE_NEXT = (LE - LE_PREV).Normalized();
-                        Vector3 DIR_LE_PREV = (LE_NEXT - LE).Normalized();
+                        Vector3 DIR_LE_PREV = (LE - LE_PREV).Normalized();
+                        Vector3 DIR_LE_NEXT = (LE_NEXT - LE).Normalized();
 
-                        Vector3 DIR_TE_NEXT = (TE - TE_PREV).Normalized();
-                        Vector3 DIR_TE_PREV = (TE_NEXT - TE).Normalized();
+                        Vector3 DIR_TE_PREV = (TE - TE_PREV).Normalized();
+                        Vector3 DIR_TE_NEXT = (TE_NEXT - TE).Normalized();
 
                         // Each dot product is close to 1 when a point lies on the straight line
                         // through its neighbours. The mean over LE and TE is in the range 0..1, or

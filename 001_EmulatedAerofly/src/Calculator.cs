@@ -291,18 +291,18 @@ namespace EmulatedAerofly
             Vector3 CG = new Vector3(0, 0, 0);
             float fMT = 0;
 
-            Vector3 num = new Vector3(0, 0, 0);
+            Vector3 weightedSum = new Vector3(0, 0, 0);
 
             foreach (WeightedVector wv in objects)
             {
-                num += wv.Weight * wv.R0;
+                weightedSum += wv.Weight * wv.R0;
                 fMT += wv.Weight;
             }
             // A zero total mass leaves the CG at the origin with weight 0. An empty input returns
             // the same result without writing a message.
             if(fMT != 0)
             {
-                CG = (1 / fMT) * num;
+                CG = (1 / fMT) * weightedSum;
             }
             else if(objects.Count() > 0)
             {
@@ -355,27 +355,27 @@ namespace EmulatedAerofly
                 return null;
             }
 
-            WeightedVector wheels = null;
+            WeightedVector moved = null;
             // The first rigidbody is the one that gets moved, and every other rigidbody stays
             // fixed. With a single body the array is empty.
-            WeightedVector[] full = new WeightedVector[rigidAmount - 1];
+            WeightedVector[] others = new WeightedVector[rigidAmount - 1];
 
             for (int i = 0; i < rigidAmount; i++)
             {
                 if (i == 0)
                 {
-                    wheels = new WeightedVector(rigidBodies[i]);
+                    moved = new WeightedVector(rigidBodies[i]);
                 }
                 else
                 {
-                    full[i - 1] = new WeightedVector(rigidBodies[i]);
+                    others[i - 1] = new WeightedVector(rigidBodies[i]);
                 }
             }
 
-            WeightedVector fullCGwithoutWheels = CG(full);
+            WeightedVector othersCG = CG(others);
 
             //Calculate the new position of the first rigidbody
-            Vector3 val = desiredCG + (fullCGwithoutWheels.Weight / wheels.Weight) * (desiredCG - fullCGwithoutWheels.R0);
+            Vector3 val = desiredCG + (othersCG.Weight / moved.Weight) * (desiredCG - othersCG.R0);
 
             // The position is rounded to three decimals before it is written, so the resulting CG
             // can differ slightly from the one asked for.
@@ -491,14 +491,14 @@ namespace EmulatedAerofly
                 return 0;
             }
 
-            float num = 0;
+            float tmass = 0;
 
             foreach (GenericObject os in objList)
             {
-                num += TmConverter.ToSingle(os.Find("Mass", false).Value);
+                tmass += TmConverter.ToSingle(os.Find("Mass", false).Value);
             }
 
-            return (num);
+            return tmass;
         }
 
         /// <summary>
@@ -669,8 +669,8 @@ namespace EmulatedAerofly
         /// <param name="tmd">Tmd.</param>
         public static float MainWingRootChord(ref GenericObject tmd)
         {
-            Vector3 leftRootNormalized = new Vector3();
-            Vector3 rightRootNormalized = new Vector3();
+            Vector3 leadingEdgeRootSum = new Vector3();
+            Vector3 trailingEdgeRootSum = new Vector3();
             int wingsFound = 0;
             bool lWingFound = false;
             bool rWingFound = false;
@@ -694,8 +694,8 @@ namespace EmulatedAerofly
                             }
 
 
-                            Vector3 leftRoot = new Vector3();
-                            Vector3 rightRoot = new Vector3();
+                            Vector3 leadingEdgeRoot = new Vector3();
+                            Vector3 trailingEdgeRoot = new Vector3();
 
                             GenericObject stationYObj = os.Find("StationY", false);
                             // The stations are sorted by y squared, so the first one is the
@@ -707,19 +707,19 @@ namespace EmulatedAerofly
                             // have the same order and length. Two stations with the same text
                             // would give the first one's index.
                             int indx = os.Find("StationY", false).Value.SplitAtSpace().IndexOf(stationY[0]);
-                            float rootStationY = os.Find("StationZ", false).Value.SplitAtSpace()[indx].ToSingle();
-                            float leftRootStationY = os.Find("StationLE", false).Value.SplitAtSpace()[indx].ToSingle();
-                            float rightRootStationY = os.Find("StationTE", false).Value.SplitAtSpace()[indx].ToSingle();
+                            float rootZ = os.Find("StationZ", false).Value.SplitAtSpace()[indx].ToSingle();
+                            float rootLE = os.Find("StationLE", false).Value.SplitAtSpace()[indx].ToSingle();
+                            float rootTE = os.Find("StationTE", false).Value.SplitAtSpace()[indx].ToSingle();
 
-                            leftRoot.Y = stationY[0].ToSingle();
-                            leftRoot.X = leftRootStationY;
-                            leftRoot.Z = rootStationY;
-                            rightRoot.Y = stationY[0].ToSingle();
-                            rightRoot.X = rightRootStationY;
-                            rightRoot.Z = rootStationY;
+                            leadingEdgeRoot.Y = stationY[0].ToSingle();
+                            leadingEdgeRoot.X = rootLE;
+                            leadingEdgeRoot.Z = rootZ;
+                            trailingEdgeRoot.Y = stationY[0].ToSingle();
+                            trailingEdgeRoot.X = rootTE;
+                            trailingEdgeRoot.Z = rootZ;
 
-                            leftRootNormalized += leftRoot;
-                            rightRootNormalized += rightRoot;
+                            leadingEdgeRootSum += leadingEdgeRoot;
+                            trailingEdgeRootSum += trailingEdgeRoot;
                             wingsFound++;
                         }
                     }
@@ -729,7 +729,7 @@ namespace EmulatedAerofly
 
             // The leading-edge and trailing-edge root points of the left and right wing are
             // summed, so the summed chord is divided by the number of wings found.
-            return (leftRootNormalized - rightRootNormalized).Length / Math.Max(wingsFound, 1);
+            return (leadingEdgeRootSum - trailingEdgeRootSum).Length / Math.Max(wingsFound, 1);
         }
 
         /// <summary>
@@ -986,13 +986,13 @@ namespace EmulatedAerofly
             // 1)^(2/7) - 1)).
             float machNumber = Convert.ToSingle(Math.Pow(5f * (Math.Pow(Qct, 2f / 7f) - 1), 0.5));
 
-            float maxDifference = float.MaxValue;
+            float previousMachNumber = float.MaxValue;
             // Above Mach 1 a fixed-point iteration refines the estimate until two estimates differ
             // by less than 0.01 % of the current Mach number. Below Mach 1 the first estimate is
             // the result.
-            while (machNumber > 1 && Math.Abs(maxDifference - machNumber) > 0.0001 * machNumber)
+            while (machNumber > 1 && Math.Abs(previousMachNumber - machNumber) > 0.0001 * machNumber)
             {
-                maxDifference = machNumber;
+                previousMachNumber = machNumber;
                 // This applies the supersonic pitot relation M = 0.881285 sqrt((qc/p + 1)(1 -
                 // 1/(7M^2))^(5/2)).
                 machNumber = 0.881285f * Convert.ToSingle(Math.Sqrt(Qct * Math.Pow(1 - 1 / (7 * machNumber * machNumber), 2.5)));

@@ -70,9 +70,9 @@ namespace EmulatedAerofly
 
         public static Vector3 GlobalFromLonLat(CoordinateSet pos, double altitude)
         {
-            var args = Spheroid.Earth;
+            var earth = Spheroid.Earth;
 
-            var rsc = args.RadiusOfCurvature(pos.Latitude);
+            var rsc = earth.RadiusOfCurvature(pos.Latitude);
 
             // All three components are negated, so the returned vector points opposite to the
             // usual Earth-centred axes.
@@ -80,7 +80,7 @@ namespace EmulatedAerofly
             var ycomp = -(rsc + altitude) * Math.Cos(pos.Latitude) * Math.Sin(pos.Longitude);
             // The pole-to-equator radius ratio squared shortens the z component for the flattened
             // spheroid.
-            var zcomp = -(Math.Pow(args.RadiusPole/args.RadiusEquator,2) * rsc + altitude) * Math.Sin(pos.Latitude);
+            var zcomp = -(Math.Pow(earth.RadiusPole/earth.RadiusEquator,2) * rsc + altitude) * Math.Sin(pos.Latitude);
 
             return new Vector3((float)xcomp, (float)ycomp, (float)zcomp); 
         }

@@ -1559,27 +1559,27 @@ namespace EmulatedAerofly
 		/// Adds this object to the supplied
 		/// GenericObject. Should be used instead of list.Add
 		/// </summary>
-		public void Add(GenericObject gobj1)
+		public void Add(GenericObject child)
 		{
 			// Add and Insert also set the parent link. Adding straight to Properties leaves parent
 			// unset.
-			if (gobj1 == null)
+			if (child == null)
 				return;
 			if (this.parameters == null)
 				this.parameters = new List<GenericObject>();
 			
-			this.parameters.Add(gobj1);
-			gobj1.parent = this;
+			this.parameters.Add(child);
+			child.parent = this;
 		}
-		public void Insert(int index, GenericObject gobj1)
+		public void Insert(int index, GenericObject child)
 		{
-			if (gobj1 == null)
+			if (child == null)
 				return;
 			if (this.parameters == null)
 				this.parameters = new List<GenericObject>();
 			
-			this.parameters.Insert(index, gobj1);
-			gobj1.parent = this;
+			this.parameters.Insert(index, child);
+			child.parent = this;
 		}
 		
 		public void ChangeIndex(int newIndex, GenericObject obj)
@@ -1608,15 +1608,15 @@ namespace EmulatedAerofly
 		/// Also removes it several parents down if his parent does
 		/// not have it.
 		/// </summary>
-		public void Remove(GenericObject genericObj1)
+		public void Remove(GenericObject child)
 		{
-			// Compares by reference. When obj is not a direct child the whole subtree is searched
+			// Compares by reference. When child is not a direct child the whole subtree is searched
 			// and every occurrence is removed. A child with a null list would throw here.
-			if (parameters.Contains(genericObj1))
-				parameters.Remove(genericObj1);
+			if (parameters.Contains(child))
+				parameters.Remove(child);
 			else
 				foreach (GenericObject param in parameters)
-					param.Remove(genericObj1);
+					param.Remove(child);
 		}
 		
 		/// <summary>
@@ -2178,18 +2178,18 @@ namespace EmulatedAerofly
 		/// Only the last character counts. "a9" becomes "a10", but "a10" becomes "a11" by replacing
 		/// just the "0", and "a19" becomes "a110".
 		/// </summary>
-		public static string GenerateNextName(string name1)
+		public static string GenerateNextName(string name)
 		{
-			int Length1 = name1.Count();
-			if (Length1 > 0) {
+			int length = name.Count();
+			if (length > 0) {
 				int number = 0;
-				if (int.TryParse(name1[Length1-1].ToString(), out number)) {
+				if (int.TryParse(name[length-1].ToString(), out number)) {
 					number++;
-					name1 = name1.Substring(0, name1.Length-1);
-					name1 += number.ToString();
-					return name1;
+					name = name.Substring(0, name.Length-1);
+					name += number.ToString();
+					return name;
 				}
-				else return name1 + "1";
+				else return name + "1";
 			} else return "1";
 		}
 		

@@ -425,14 +425,14 @@ namespace EmulatedAerofly
             {
                 return 0;
             }
-            double num = 0;
+            double exponent = 0;
             // Magnitudes below 10 count as one digit. A negative sign adds one more, so -123.4
             // gives floor(2.09) + 2 = 4.
             if (Math.Abs(value) >= 10f)
             {
-                num = Math.Log10(Math.Abs(value));
+                exponent = Math.Log10(Math.Abs(value));
             }
-            return Convert.ToInt32(Math.Floor(num)) + (value < 0 ? 2 : 1);
+            return Convert.ToInt32(Math.Floor(exponent)) + (value < 0 ? 2 : 1);
         }
         /// <summary>
         /// Returns a point on one of the outmost points of a mesh.

@@ -385,17 +385,14 @@ namespace EmulatedAerofly
             {
                 List<string> fList = SplitAtSpace(B0);
                 // The three groups of three values become the matrix rows, and the matrix is then
-                // inverted. A singular matrix makes Inverted throw, so it falls back to identity.
+                // inverted. Inverted leaves a singular matrix unchanged.
                 if (fList.Count == 9)
                 {
-                    Vector3 column0 = Vector3.Zero;
-                    Vector3 column1 = Vector3.Zero;
+                    Vector3 row0 = new Vector3(ToSingle(fList[0]), ToSingle(fList[1]), ToSingle(fList[2]));
+                    Vector3 row1 = new Vector3(ToSingle(fList[3]), ToSingle(fList[4]), ToSingle(fList[5]));
+                    Vector3 row2 = new Vector3(ToSingle(fList[6]), ToSingle(fList[7]), ToSingle(fList[8]));
 
-                    Vector3 v0 = new Vector3(ToSingle(fList[0]), ToSingle(fList[1]), ToSingle(fList[2]));
-                    column0 = new Vector3(ToSingle(fList[3]), ToSingle(fList[4]), ToSingle(fList[5]));
-                    column1 = new Vector3(ToSingle(fList[6]), ToSingle(fList[7]), ToSingle(fList[8]));
-
-                    Matrix3 m = new Matrix3(v0, column0, column1);
+                    Matrix3 m = new Matrix3(row0, row1, row2);
                     m = m.Inverted();
                     return m;
                 }
@@ -423,16 +420,12 @@ namespace EmulatedAerofly
                 // built. Any other count gives identity.
                 if (list.Count == 16)
                 {
-                    Vector4 column0 = Vector4.Zero;
-                    Vector4 column1 = Vector4.Zero;
-                    Vector4 column2 = Vector4.Zero;
+                    Vector4 row0 = new Vector4(ToSingle(list[0]), ToSingle(list[1]), ToSingle(list[2]), ToSingle(list[3]));
+                    Vector4 row1 = new Vector4(ToSingle(list[4]), ToSingle(list[5]), ToSingle(list[6]), ToSingle(list[7]));
+                    Vector4 row2 = new Vector4(ToSingle(list[8]), ToSingle(list[9]), ToSingle(list[10]), ToSingle(list[11]));
+                    Vector4 row3 = new Vector4(ToSingle(list[12]), ToSingle(list[13]), ToSingle(list[14]), ToSingle(list[15]));
 
-                    Vector4 a = new Vector4(ToSingle(list[0]), ToSingle(list[1]), ToSingle(list[2]), ToSingle(list[3]));
-                    column0 = new Vector4(ToSingle(list[4]), ToSingle(list[5]), ToSingle(list[6]), ToSingle(list[7]));
-                    column1 = new Vector4(ToSingle(list[8]), ToSingle(list[9]), ToSingle(list[10]), ToSingle(list[11]));
-                    column2 = new Vector4(ToSingle(list[12]), ToSingle(list[13]), ToSingle(list[14]), ToSingle(list[15]));
-
-                    Matrix4 m = new Matrix4(a, column0, column1, column2);
+                    Matrix4 m = new Matrix4(row0, row1, row2, row3);
                     m = m.Inverted();
                     return m;
                 }
