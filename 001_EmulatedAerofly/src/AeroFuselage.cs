@@ -620,9 +620,8 @@ namespace EmulatedAerofly
                 return;
             }
 
-            // Stations are compared with ==, which compares values or references depending on that
-            // operator's definition. Removing backward keeps the indices still to be visited
-            // valid.
+            // AeroFuselageStation defines no == operator, so stations are compared by reference.
+            // Removing backward keeps the indices still to be visited valid.
             for (int i = 0; i < this.Count(); i++)
             {
                 for (int j = this.Count() - 1; j >= 0; j--)

@@ -7,9 +7,9 @@ namespace EmulatedAerofly
 {
     /// <summary>
     /// Represents the wing of the aircraft. 
-    /// It is a list of [AeroWingStation](#_2) that defines the spanwise cross-section of the wing.
+    /// It is a list of AeroWingStation that defines the spanwise cross-section of the wing.
     /// The class defines methods to sort, to reduce the number of stations, to analyse the geometry 
-    /// and to export the wing to the teh [GenericObject](#_9).
+    /// and to export the wing to the GenericObject.
     /// </summary>
     public class AeroWing : List<AeroWingStation>
     {
@@ -23,8 +23,7 @@ namespace EmulatedAerofly
         }
 
         /// <summary>
-        /// Summary:
-        ///     Create an AeroWing from the station definitions of a wing object.
+        /// Create an AeroWing from the station definitions of a wing object.
         /// </summary>
         /// <param name="wing"></param>
         public AeroWing(GenericObject wing)
@@ -1116,9 +1115,8 @@ namespace EmulatedAerofly
                     {
                         if(this.Count > MaxCount)
                         {
-                            // this[j] == this[i] compares AeroWingStation with its own ==
-                            // operator; unless that operator is overloaded, it compares
-                            // references. Removal stops as soon as Count reaches MaxCount.
+                            // AeroWingStation's == operator compares the stored values.
+                            // Removal stops as soon as Count reaches MaxCount.
                             if(this[j] == this[i])
                             {
                                 SaveRemoveAt(j);

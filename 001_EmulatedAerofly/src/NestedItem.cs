@@ -287,8 +287,7 @@ namespace EmulatedAerofly
         }
 
         /// <summary>
-        /// Prefix match on direct children only; the string is ordinal-insensitive-free culture
-        /// StartsWith.
+        /// Prefix match on direct children only, with the culture-sensitive string StartsWith.
         /// </summary>
         public List<NestedItem<T>> FilterStarsWith(T filter, Func<T, string> getNameFunction)
         {
