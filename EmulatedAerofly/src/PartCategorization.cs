@@ -269,16 +269,6 @@ namespace EmulatedAerofly
         /// </summary>
         void groupCategoryByDirections(NestedItem<T> category, Func<T, string> getNameFunction)
         {
-            var categoryNames = new List<string>();
-            categoryNames.Add("Default");
-            categoryNames.Add("Left");
-            categoryNames.Add("Right");
-            categoryNames.Add("Top");
-            categoryNames.Add("Bottom");
-            categoryNames.Add("Front");
-            categoryNames.Add("Rear");
-            categoryNames.Add("Back");
-
             var directionDefault = new NestedItem<T>();
             var directionRight = new NestedItem<T>();
             var directionLeft = new NestedItem<T>();
