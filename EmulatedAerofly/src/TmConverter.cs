@@ -495,13 +495,13 @@ namespace EmulatedAerofly
 
         public static string InvertSign(string str, bool spaceOrMinus)
         {
-            List<string> xVal = SplitAtSpace(str);
-            List<float> xVal2 = new List<float>();
-            foreach (string a in xVal)
+            List<string> tokens = SplitAtSpace(str);
+            List<float> negated = new List<float>();
+            foreach (string a in tokens)
             {
-                xVal2.Add(-ToSingle(a));
+                negated.Add(-ToSingle(a));
             }
-            return ToString(xVal2, spaceOrMinus);
+            return ToString(negated, spaceOrMinus);
         }
 
         public static string StringMirroredLeftRight(string str)
